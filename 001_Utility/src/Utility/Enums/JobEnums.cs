@@ -1,0 +1,56 @@
+/*
+ * Job-related enumerations: job kinds, scheduling status, update status, app list change state and
+ * detected Windows version.
+ */
+namespace Utility.Enums
+{
+    public enum JobName
+    {
+        DEVICEINFO,
+        LOCATIONINFO,
+        NIXMESSAGE,
+        DATAUSAGE,
+        SENDMAIL,
+        SENDMAILALERT,
+        ANALYTICS,
+        JOBACK,
+        JOBPROGRESSACK,
+        JOBDOWNLOADPROGRESSACK,
+        INSTALL,
+        OSUPDATESINFO
+    }
+    public enum JobStatus
+    {
+        SCHEDULED,
+        DISPATCHED,
+        INPROGRESS
+    }
+    public enum UpdateStatusEnum
+    {
+        Installed,
+        Available,
+        PendingReboot,
+        Failed
+    }
+    public enum AppListType
+    {
+        NEW,
+        UNCHANGED,
+        CHANGED
+    }
+    public enum JobType
+    {
+        WINE,
+        MILK
+    }
+    public enum WindowsVersionType
+    {
+        /// <summary>
+        /// Unknown comes first, so it is 0 and the value an unset WindowsVersionType field holds.
+        /// </summary>
+        Unknown,
+        Windows_10,
+        Windows_8,
+        Windows_7
+    }
+}

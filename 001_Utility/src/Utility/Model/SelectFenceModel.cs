@@ -1,0 +1,7 @@
+namespace Utility.Model
+{
+    public class SelectFenceModel
+    {
+        public TimeFenceRow[] TimeFenceRows { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Utility.Model
+{
+    public class TimeFenceModel : BaseFenceModel
+    {
+        public SelectFenceModel SelectFence { get; set; }
+    }
+}

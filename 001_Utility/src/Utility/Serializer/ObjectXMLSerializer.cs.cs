@@ -1,0 +1,313 @@
+using System;
+
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Utility.Serializer
+{
+    public static class ObjectXMLSerializer<T> where T : class
+    {
+        #region "Public Methods (Document)"
+
+        #region "Custom File System"
+        public static T Load(String value, Boolean isFilePath = true)
+        {
+            T serializableObject = null;
+            if (isFilePath)
+            {
+                serializableObject = Load(null, value, null);
+            }
+            else
+            {
+                serializableObject = LoadXml(null, value, null);
+            }
+            return serializableObject;
+        }
+
+        public static T Load(String path, SerializedFormat serializedFormat)
+        {
+            var serializableObject = default(T); switch (serializedFormat)
+            {
+                case SerializedFormat.Binary:
+                    {
+                        serializableObject = LoadBinary(path, null);
+                        break;
+                    }
+                case SerializedFormat.Document:
+                default:
+                    {
+                        serializableObject = Load(null, path, null);
+                        break;
+                    }
+            }
+            return serializableObject;
+        }
+
+        public static T Load(String path, Type[] extraTypes)
+        {
+            return Load(extraTypes, path, null);
+        }
+        #endregion
+
+        #region "Isolated File System"
+        public static T Load(String fileName, IsolatedStorageFile isolatedStorageDirectory)
+        {
+            return Load(null, fileName, isolatedStorageDirectory);
+        }
+
+        public static T Load(String fileName, IsolatedStorageFile isolatedStorageDirectory, SerializedFormat serializedFormat)
+        {
+            var serializableObject = default(T); switch (serializedFormat)
+            {
+                case SerializedFormat.Binary:
+                    {
+                        serializableObject = LoadBinary(fileName, isolatedStorageDirectory);
+                        break;
+                    }
+                case SerializedFormat.Document:
+                default:
+                    {
+                        serializableObject = Load(null, fileName, isolatedStorageDirectory);
+                        break;
+                    }
+            }
+            return serializableObject;
+        }
+
+        public static T Load(String fileName,
+            IsolatedStorageFile isolatedStorageDirectory, Type[] extraTypes)
+        {
+            return Load(extraTypes, fileName, isolatedStorageDirectory);
+        }
+
+        #endregion
+        #endregion
+
+        #region "Public Methods (Save)"
+        #region "Custom Directory"
+        //Document
+        public static void Save(
+            T serializableObject, String path)
+        {
+            Save(serializableObject, null, path, null);
+        }
+
+        //Binary or Document
+        public static void Save(T serializableObject, String path, SerializedFormat serializedFormat)
+        {
+            switch (serializedFormat)
+            {
+                case SerializedFormat.Binary:
+                    {
+                        SaveBinary(serializableObject, path, null);
+                        break;
+                    }
+                case SerializedFormat.Document:
+                default:
+                    {
+                        Save(serializableObject, null, path, null);
+                        break;
+                    }
+            }
+        }
+
+        //Document
+        public static void Save(T serializableObject, String path, Type[] extraTypes)
+        {
+            Save(serializableObject, extraTypes, path, null);
+        }
+        #endregion
+
+        #region "Isolated Storage"
+        //Document
+        public static void Save(T serializableObject, String fileName,
+            IsolatedStorageFile isolatedStorageDirectory)
+        {
+            Save(serializableObject, null, fileName, isolatedStorageDirectory);
+        }
+
+        //Binary or Document
+        public static void Save(T serializableObject, String fileName, IsolatedStorageFile isolatedStorageDirectory,
+            SerializedFormat serializedFormat)
+        {
+            switch (serializedFormat)
+            {
+                case SerializedFormat.Binary:
+                    {
+                        SaveBinary(serializableObject, fileName, isolatedStorageDirectory);
+                        break;
+                    }
+                case SerializedFormat.Document:
+                default:
+                    {
+                        Save(serializableObject, null, fileName, isolatedStorageDirectory);
+                        break;
+                    }
+            }
+        }
+
+        //Document
+        public static void Save(T serializableObject, String fileName,
+            IsolatedStorageFile isolatedStorageDirectory, Type[] extraTypes)
+        {
+            Save(serializableObject, extraTypes, fileName, isolatedStorageDirectory);
+        }
+        #endregion
+        #endregion
+        #region "Private Methods"
+        private static FileStream GetFileStream(IsolatedStorageFile isolatedStorageDirectory, String filename)
+        {
+            FileStream fileStream = null;
+            if (isolatedStorageDirectory == null)
+            {
+                fileStream = new FileStream(filename,
+                FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.WriteThrough);
+                fileStream.SetLength(0);
+            }
+            else
+            {
+                fileStream = new IsolatedStorageFileStream(filename,
+                FileMode.OpenOrCreate, isolatedStorageDirectory);
+                fileStream.SetLength(0);
+            }
+            return fileStream;
+        }
+        #endregion
+        #region "Private Methods (Binary)"
+        private static T LoadBinary(String filename, IsolatedStorageFile isolatedStorageDirectory)
+        {
+            var returnObject = default(T);
+            using (var fileStream = isolatedStorageDirectory == null
+                ? new FileStream(filename, FileMode.Open, FileAccess.Read)
+                : new IsolatedStorageFileStream(filename, FileMode.Open, isolatedStorageDirectory))
+            {
+                var readObject = new BinaryFormatter().Deserialize(fileStream) as T;
+                if (readObject != null)
+                {
+                    returnObject = readObject;
+                }
+            }
+            return returnObject;
+        }
+        #endregion
+
+        #region "Private Methods (Document)"
+
+        #region "Load"
+        private static T Load(Type[] extraTypes, String path, IsolatedStorageFile isolatedStorageDirectory)
+        {
+            var returnObject = default(T);
+            using (TextReader reader = GetTextReader(isolatedStorageDirectory, path))
+            {
+                var readObject = XmlSerializerFactory(extraTypes).Deserialize(reader) as T;
+                if (readObject != null)
+                {
+                    returnObject = readObject;
+                }
+            }
+            return returnObject;
+        }
+        private static T LoadXml(Type[] extraTypes, String value, IsolatedStorageFile isolatedStorageDirectory)
+        {
+            T returnObject = default(T);
+            using (var stringReader = new StringReader(value))
+            {
+                using (XmlReader xmlReader = XmlReader.Create(stringReader))
+                {
+                    var readObject = XmlSerializerFactory(extraTypes).Deserialize(xmlReader) as T;
+                    if (readObject != null)
+                    {
+                        returnObject = readObject;
+                    }
+                }
+            }
+            return returnObject;
+        }
+
+        #endregion
+
+        #region "Save"
+        private static TextReader GetTextReader(IsolatedStorageFile isolatedStorageDirectory, String filename)
+        {
+            TextReader reader = null;
+            if (isolatedStorageDirectory == null)
+            {
+                reader = new StreamReader(filename);
+            }
+            else
+            {
+                reader = new StreamReader((new IsolatedStorageFileStream(filename, FileMode.Open, isolatedStorageDirectory)));
+            }
+            return reader;
+        }
+        private static TextWriter GetTextWriter(IsolatedStorageFile isolatedStorageDirectory, String filename)
+        {
+            TextWriter writer = null;
+            if (isolatedStorageDirectory == null)
+            {
+                writer = new StreamWriter(filename);
+            }
+            else
+            {
+                writer = new StreamWriter((new IsolatedStorageFileStream(filename, FileMode.OpenOrCreate, isolatedStorageDirectory)));
+            }
+            return writer;
+        }
+        private static XmlSerializer XmlSerializerFactory(Type[] extraTypes)
+        {
+            var type = typeof(T);
+            XmlSerializer serializer = null;
+            if (extraTypes != null)
+            {
+                serializer = new XmlSerializer(type, extraTypes);
+            }
+            else
+            {
+                serializer = new XmlSerializer(type);
+            }
+            return serializer;
+        }
+
+        private static void Save(T serializableObject, Type[] extraTypes, String path, IsolatedStorageFile isolatedStorageDirectory)
+        {
+            using (var fileStream = GetFileStream(isolatedStorageDirectory, path))
+            {
+                using (var xmlWriter = XmlWriter.Create(fileStream, new XmlWriterSettings()
+                  {
+                      OmitXmlDeclaration = true,
+                      Indent = true,
+                      IndentChars = "    ",
+                      CloseOutput = true
+                  }))
+                    {
+                    var xmlSerializerNamespaces = new XmlSerializerNamespaces();
+                    xmlSerializerNamespaces.Add(string.Empty, string.Empty);
+                    XmlSerializerFactory(extraTypes).Serialize(
+                        xmlWriter, serializableObject, xmlSerializerNamespaces);
+                    xmlWriter.Flush();
+                }
+            }
+        }
+        private static void SaveBinary(T serializableObject, String filename, IsolatedStorageFile isolatedStorageDirectory)
+        {
+            using (var fileStream = GetFileStream(isolatedStorageDirectory, filename))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+
+                bf.Serialize(fileStream, serializableObject);
+            }
+        }
+        #endregion
+        #endregion
+        #region "Types"
+        public enum SerializedFormat
+        {
+            Binary,
+            Document
+        }
+        #endregion
+    }
+}

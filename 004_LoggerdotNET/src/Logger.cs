@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+
+namespace LoggerdotNET
+{
+    public class Logger
+    {
+        /// <summary>
+        /// Set full file path where log messages should be stored.
+        /// Please make sure path exists.
+        /// </summary>
+        /// <param name="logPath"></param>
+        public static void SetFileStoreLogPath (string logPath)
+        {
+            LogState.WriteToFile_ = logPath;
+        }
+        /// <summary>
+        /// Log message
+        /// </summary>
+        /// <param name="message">Message to be logged,</param>
+        public static void LogMessage(string message)
+        {
+            LogState.logQueue.Enqueue(new LogEntry(message));
+        }
+
+        public static void LogException(Exception exp)
+        {
+            LogState.logQueue.Enqueue(new LogEntry(exp.Message));
+            LogState.logQueue.Enqueue(new LogEntry(exp.StackTrace));
+        }
+
+        public static void LogToFile(string path, string message)
+        {
+            try
+            {
+                String sPathName = path;
+                FileStream fs = new FileStream(sPathName, FileMode.OpenOrCreate, FileAccess.Write);
+                StreamWriter m_streamWriter = new StreamWriter(fs);
+                m_streamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                m_streamWriter.WriteLine(DateTime.Now + " :: " + message);
+                m_streamWriter.Flush();
+                m_streamWriter.Close();
+                fs.Close();
+            } catch (Exception)
+            {
+
+            }
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Controls;
+using UIUtility.Controls;
+
+namespace Views
+{
+    public sealed partial class DialogPage : UserControlBase
+    {
+        public DialogPage()
+        {
+            InitializeComponent();
+        }
+
+        private void ContinueAnyWay_Click(object sender, RoutedEventArgs e)
+        {
+            ImportExportView footer = MainWindow.mainWindow.Footer;
+            footer.HideExportPanel();
+            footer.StartNixCheck();
+        }
+
+        private void Abort_Click(object sender, RoutedEventArgs e)
+        {
+            AbortForRecoveryMode();
+        }
+
+        private void AbortForRecoveryMode()
+        {
+            MainWindow.mainWindow.Footer.HideExportPanel();
+        }
+    }
+}
