@@ -15,6 +15,8 @@ namespace NetFwTypeLib
     [TypeIdentifier]
     public interface INetFwPolicy2
     {
+        void _VtblGap1_11();
+
         [DispId(7)]
         INetFwRules Rules
         {
@@ -23,6 +25,8 @@ namespace NetFwTypeLib
           [DispId(7)]
           get;
         }
+
+        void _VtblGap2_6();
 
         /// <summary>
         /// In C# this is used as policy[profile], e.g. policy[NET_FW_PROFILE2_PUBLIC] =

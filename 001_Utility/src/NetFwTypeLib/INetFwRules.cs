@@ -16,6 +16,8 @@ namespace NetFwTypeLib
     [TypeIdentifier]
     public interface INetFwRules : IEnumerable
     {
+        void _VtblGap1_1();
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]
         void Add([In] [MarshalAs(UnmanagedType.Interface)] INetFwRule rule);

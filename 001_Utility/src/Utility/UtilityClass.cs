@@ -581,7 +581,7 @@ namespace Utility
             byte[] textToHash = Encoding.ASCII.GetBytes(contents);
 
 
-            byte[] hash = MD5.Create().ComputeHash(textToHash);
+            byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(textToHash);
 
             StringBuilder stringBuilder = new StringBuilder();
             for (int i = 0; i < hash.Length; i++)
@@ -860,8 +860,8 @@ namespace Utility
                 //Return true if the default outbound traffic is blocked
                 if (firewallPolicy != null)
                 {
-                    NET_FW_ACTION_ action1 = firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN];
-                    NET_FW_ACTION_ action2 = firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE];
+                    NET_FW_ACTION_ action1 = firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN];
+                    NET_FW_ACTION_ action2 = firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE];
                     IsMobileBlocked = action1 == NET_FW_ACTION_.NET_FW_ACTION_BLOCK || action2 == NET_FW_ACTION_.NET_FW_ACTION_BLOCK
                         || action2 == NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
                 }
@@ -1007,9 +1007,9 @@ namespace Utility
             INetFwPolicy2 firewallPolicy = GetFirewallPolicyInstance();
             if (firewallPolicy != null)
             {
-                firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN] = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
-                firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE] = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
-                firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC] = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
+                firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN] = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
+                firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE] = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
+                firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC] = NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
             }
         }
 
@@ -1018,9 +1018,9 @@ namespace Utility
             INetFwPolicy2 firewallPolicy = GetFirewallPolicyInstance();
             if (firewallPolicy != null)
             {
-                firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN] = NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
-                firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE] = NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
-                firewallPolicy.DefaultOutboundAction[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC] = NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
+                firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_DOMAIN] = NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
+                firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PRIVATE] = NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
+                firewallPolicy[NET_FW_PROFILE_TYPE2_.NET_FW_PROFILE2_PUBLIC] = NET_FW_ACTION_.NET_FW_ACTION_BLOCK;
             }
         }
 

@@ -53,4 +53,8 @@ namespace Utility.Enums
         Windows_8,
         Windows_7
     }
+    public enum JobStatusType
+    {
+        Start
+    }
 }

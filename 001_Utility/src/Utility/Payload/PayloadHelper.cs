@@ -254,11 +254,11 @@ namespace Utility.Payload
 
                         if (wifiProfile.SecurityType == WifiSecurityType.WEP)
                         {
-                            builder.AppendLine(PayloadKeyConstant.KeyTypePassphrase);
+                            builder.AppendLine(PayloadKeyConstant.KeyTypenetworkKey);
                         }
                         else
                         {
-                            builder.AppendLine(PayloadKeyConstant.KeyTypenetworkKey);
+                            builder.AppendLine(PayloadKeyConstant.KeyTypePassphrase);
                         }
                         builder.AppendLine(PayloadKeyConstant.ProtectedNode);
                         builder.AppendLine(string.Format(PayloadKeyConstant.KeyMaterial, wifiProfile.Password));

@@ -1,0 +1,9 @@
+using System;
+
+namespace Utility.Model
+{
+    [Serializable]
+    public class AMTConfigurationModel
+    {
+    }
+}

@@ -1,0 +1,33 @@
+using System.Threading;
+
+namespace LoggerdotNET
+{
+    /// <summary>
+    /// Holds the log queue and the file it is written to; a background thread drains the queue.
+    /// </summary>
+    public static class LogState
+    {
+        public static string WriteToFile_;
+        public static BlockingQueue<LogEntry> logQueue = new BlockingQueue<LogEntry>(100);
+
+        static LogState()
+        {
+            Thread writer = new Thread(WriteEntries);
+            writer.IsBackground = true;
+            writer.Start();
+        }
+
+        private static void WriteEntries()
+        {
+            while (true)
+            {
+                LogEntry entry = logQueue.Dequeue();
+                string path = WriteToFile_;
+                if (!string.IsNullOrWhiteSpace(path))
+                {
+                    Logger.LogToFile(path, entry.Message);
+                }
+            }
+        }
+    }
+}

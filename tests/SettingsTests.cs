@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
+using Utility.Common;
+using Utility.Enums;
+using Utility.Settings;
+using Xunit;
+
+public class SettingsTests
+{
+    [Fact]
+    public void SettingsAreSavedAndLoadedBack()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+        var settings = new NixSettings { ServerPath = "mdm.example.com", DeviceID = "D1", Quality = ScreenQuality.LOW, DeviceName = "Front desk" };
+        SettingsHelper.Save(settings, path);
+
+        var loaded = SettingsHelper.Load(path);
+        Assert.Equal("mdm.example.com", loaded.ServerPath);
+        Assert.Equal("D1", loaded.DeviceID);
+        Assert.Equal(ScreenQuality.LOW, loaded.Quality);
+        Assert.Equal("Front desk", loaded.DeviceName);
+        Assert.Equal(DeviceNameType.Manual, loaded.NameType);
+        Assert.Equal(65000, loaded.HeartBeatInterval);
+        Assert.True(loaded.UseHttps);
+        Assert.NotNull(loaded.DataUsagePolicy);
+
+        Assert.Null(SettingsHelper.Load(path + ".missing"));
+    }
+
+    [Fact]
+    public void CheckSettingsTellsHowTheDeviceNameWasChosen()
+    {
+        var settings = new NixSettings();
+        settings.CheckSettings();
+        Assert.Equal(DeviceNameType.MachineName, settings.NameType);
+
+        string mac = NetworkInterface.GetAllNetworkInterfaces()
+            .Where(nic => nic.NetworkInterfaceType != NetworkInterfaceType.Loopback && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
+            .OrderBy(nic => nic.OperationalStatus == OperationalStatus.Up ? 0 : 1)
+            .Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault();
+        if (mac != null)
+        {
+            settings = new NixSettings { DeviceName = mac };
+            settings.CheckSettings();
+            Assert.Equal(DeviceNameType.MacAddress, settings.NameType);
+        }
+    }
+
+    [Fact]
+    public void PasswordsSurviveEncryption()
+    {
+        string encrypted = MD5.EncryptString("s3cret Ü", Constants.KeyResource);
+        Assert.NotEqual("s3cret Ü", encrypted);
+        Assert.Equal("s3cret Ü", MD5.DecryptString(encrypted, Constants.KeyResource));
+        Assert.Equal(string.Empty, MD5.DecryptString(string.Empty, Constants.KeyResource));
+    }
+}
