@@ -3,7 +3,8 @@ namespace Utility.Payload
     /// <summary>
     /// Pieces of the Windows WLAN profile XML and of the EAP user credentials XML. PayloadHelper
     /// appends them one per line in a fixed order; an opening tag may be split over several pieces,
-    /// one namespace declaration each.
+    /// one namespace declaration each. OneXXmlNameSpaceXMLNode and VendorTypeXMLNode stand where that
+    /// order leaves no room for an element, so they are XML comments.
     /// </summary>
     public static class PayloadKeyConstant
     {
