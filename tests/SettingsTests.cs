@@ -1,9 +1,9 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Net.NetworkInformation;
+using Utility;
 using Utility.Common;
 using Utility.Enums;
+using Utility.Model;
 using Utility.Settings;
 using Xunit;
 
@@ -36,11 +36,8 @@ public class SettingsTests
         settings.CheckSettings();
         Assert.Equal(DeviceNameType.MachineName, settings.NameType);
 
-        string mac = NetworkInterface.GetAllNetworkInterfaces()
-            .Where(nic => nic.NetworkInterfaceType != NetworkInterfaceType.Loopback && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
-            .OrderBy(nic => nic.OperationalStatus == OperationalStatus.Up ? 0 : 1)
-            .Select(nic => nic.GetPhysicalAddress().ToString()).FirstOrDefault();
-        if (mac != null)
+        string mac = ModelDeserializer.ToModel<MacDetailsModel>(AssetTrackingInfo.GetMacAddresses()).MacAddress;
+        if (!string.IsNullOrEmpty(mac))
         {
             settings = new NixSettings { DeviceName = mac };
             settings.CheckSettings();
