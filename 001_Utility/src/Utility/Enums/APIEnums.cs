@@ -9,7 +9,10 @@ namespace Utility.Enums
     {
         CERT_ALL,
         CERT_SCEP,
-        CERT_GUID
+        CERT_GUID,
+        UPLOAD,
+        DELETE,
+        UPDATE
     }
 
     public enum WifiSecurityType

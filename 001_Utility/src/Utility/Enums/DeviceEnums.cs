@@ -25,7 +25,11 @@ namespace Utility.Enums
     {
         ONLINE,
         OFFLINE,
-        STOPPED
+        STOPPED,
+        AccessDenied,
+        Connected = ONLINE,
+        Disconnected = OFFLINE,
+        DISCONNECTED = STOPPED
     }
     public enum DataUnit
     {
@@ -60,6 +64,8 @@ namespace Utility.Enums
     {
         MESSAGE_RECEIVED,
         MESSAGE_SENT,
-        SHOW_TOAST
+        SHOW_TOAST,
+        VoiceMailNotification,
+        PhoneLockNotification
     }
 }

@@ -17,13 +17,19 @@ namespace Utility.Enums
         JOBPROGRESSACK,
         JOBDOWNLOADPROGRESSACK,
         INSTALL,
-        OSUPDATESINFO
+        OSUPDATESINFO,
+        None,
+        SEND_SMS
     }
     public enum JobStatus
     {
         SCHEDULED,
         DISPATCHED,
-        INPROGRESS
+        INPROGRESS,
+        CREATED,
+        IrregularExitDueToNetworkError,
+        InProgress = INPROGRESS,
+        Created = CREATED
     }
     public enum UpdateStatusEnum
     {
@@ -41,7 +47,9 @@ namespace Utility.Enums
     public enum JobType
     {
         WINE,
-        MILK
+        MILK,
+        SMSTRANSFER,
+        Send = SMSTRANSFER
     }
     public enum WindowsVersionType
     {

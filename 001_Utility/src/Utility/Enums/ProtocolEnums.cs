@@ -102,6 +102,9 @@ namespace Utility.Enums
     {
         Allow,
         Deny,
-        Prompt
+        Prompt,
+        Public = Allow,
+        OnlyMe = Prompt,
+        Nobody = Deny
     }
 }
