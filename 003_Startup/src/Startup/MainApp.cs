@@ -9,6 +9,7 @@ namespace Startup
     using Utility.IPC;
     using Utility.Model;
     using Utility.Common;
+    using Utility.Enums;
     using Microsoft.Win32;
     using System.Text.RegularExpressions;
     using System.Management.Automation;
@@ -117,9 +118,9 @@ namespace Startup
                 using (PowerShell powerShellInstance = PowerShell.Create())
                 {
                     if (forceignorelist)
-                        powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,IsNonRemovable");
+                        powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,@{Name='IsNonRemovable';Expression={$_.NonRemovable}},PackageFamilyName,@{Name='AppID';Expression={$_.Name}}");
                     else
-                        powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,IsNonRemovable | where { $_.PackageFullName -notlike '*UniversalStore*' }");
+                        powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,@{Name='IsNonRemovable';Expression={$_.NonRemovable}},PackageFamilyName,@{Name='AppID';Expression={$_.Name}} | where { $_.PackageFullName -notlike '*UniversalStore*' }");
                     bool y = false;
                     foreach (PSObject power in powerShellInstance.Invoke())
                     {

@@ -44,6 +44,15 @@ namespace Utility.Enums
         UNCHANGED,
         CHANGED
     }
+    /// <summary>
+    /// The state the start-up helper reports for a Store app: HasNofocrceignoreRemoved for system and
+    /// non-removable apps, hasNonIgnoreRemoved for the rest.
+    /// </summary>
+    public enum State
+    {
+        HasNofocrceignoreRemoved,
+        hasNonIgnoreRemoved
+    }
     public enum JobType
     {
         WINE,
