@@ -17,6 +17,7 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
 using FileStore.Model;
+using Utility.Settings;
 using LoggerdotNET;
 using Microsoft.Win32;
 using System.Text;

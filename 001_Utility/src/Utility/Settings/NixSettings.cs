@@ -445,5 +445,17 @@ namespace Utility.Settings
         {
             return this.MemberwiseClone();
         }
+        private string _deviceUserID;
+        public string DeviceUserID
+        {
+            get
+            {
+                return this._deviceUserID;
+            }
+            set
+            {
+                this._deviceUserID = value;
+            }
+        }
     }
 }

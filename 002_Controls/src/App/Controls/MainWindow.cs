@@ -22,6 +22,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using FileStore.Model;
+using Utility.Settings;
 
 namespace App.Controls
 {
