@@ -47,7 +47,8 @@ public sealed class JobDispatcher
 
                         string tableName = "NIXSM_JOBS";
 
-                        DBUtility.ExecuteQueryForUpdate(tableName, columns, values);
+                        // A null ROWID lets SQLite number the row itself.
+                        DBUtility.ExecuteQueryForUpdate("INSERT INTO " + tableName + " (" + String.Join(", ", columns) + ") VALUES (@" + String.Join(", @", columns) + ")", columns, values);
                     }
                 }
             }

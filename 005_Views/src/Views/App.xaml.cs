@@ -116,7 +116,7 @@ namespace Views
         {
             new Thread(() =>
             {
-                ServiceHost host = new ServiceHost(typeof(NotificationAgent));
+                ServiceHost host = new ServiceHost(typeof(NotificationAgent), new Uri("net.pipe://localhost/"));
                 NetNamedPipeBinding namedPipeBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
                 host.AddServiceEndpoint(typeof(Utility.Interfaces.IAgent), namedPipeBinding, "AgentService");
                 host.Open();

@@ -9,7 +9,6 @@ using Utility.Common;
 using UIUtility.Controls;
 using Utility.IPC;
 using Utility.Settings;
-using NixUtility.Settings;
 
 namespace Views
 {
@@ -465,6 +464,20 @@ namespace Views
                 Toast.ShowToast("Unable to Modify Configuration with Nix Service Active");
                 EnableUDID = !EnableUDID;
             }
+        }
+        #endregion
+
+        #region System Profile
+        /// <summary>
+        /// Shows this settings page, behind the password when one is set.
+        /// </summary>
+        public void ShowSystemProfilePage()
+        {
+            MainWindow window = MainWindow.mainWindow;
+            if (string.IsNullOrEmpty(window.AppSettings.Password))
+                window.ApplySettingsToPanel();
+            else
+                window.ShowLoading();
         }
         #endregion
 

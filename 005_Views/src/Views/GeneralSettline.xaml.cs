@@ -75,7 +75,7 @@ namespace Views
         private void ExportSettings_Selected(object sender, RoutedEventArgs e)
         {
             ImportExportPanelEnable = false;
-            this.importPanel.Children.Add(new ImportExportSettingControl(ImportExportEnum.Export));
+            this.importPanel.Children.Add(new FileBrowser(ImportExportEnum.Export));
             this.importPanel.Visibility = Visibility.Visible;
         }
 
@@ -87,7 +87,7 @@ namespace Views
         private void ImportSettings_Selected(object sender, RoutedEventArgs e)
         {
             ImportExportPanelEnable = false;
-            this.importPanel.Children.Add(new ImportExportSettingControl(ImportExportEnum.Import));
+            this.importPanel.Children.Add(new FileBrowser(ImportExportEnum.Import));
             this.importPanel.Visibility = Visibility.Visible;
         }
 

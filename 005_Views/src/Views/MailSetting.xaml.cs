@@ -58,7 +58,7 @@ namespace Views
             }
             finally
             {
-                MainWindow.mainWindow.ConnectionSettings.CloseMailSettingControl();
+                MainWindow.mainWindow.ConnectionSettings.HideServerPanel();
             }
         }
 
@@ -69,7 +69,7 @@ namespace Views
         /// <param name="e"></param>
         private void CancelSettings(object sender, RoutedEventArgs e)
         {
-            MainWindow.mainWindow.ConnectionSettings.CloseMailSettingControl();
+            MainWindow.mainWindow.ConnectionSettings.HideServerPanel();
         }
     }
 }

@@ -1,7 +1,6 @@
 namespace Views
 {
     using LoggerdotNET;
-    using NixUtility.Settings;
     using QueryLanguage;
     using SQLiteUtility;
     using System;
@@ -490,7 +489,7 @@ namespace Views
                     string subject = rdr.GetValue(2).ToString();
                     string message = rdr.GetValue(3).ToString();
                     int unread = Convert.ToInt32(rdr.GetValue(4).ToString());
-                    ChatMessage item = new ChatMessage((long)id, subject, time, message, unread);
+                    ChatMessage item = new ChatMessage((long)id, subject, message, time, unread);
                     if (unread == 0)
                     {
                         item.FontProp = "BoldFontFace";
@@ -522,7 +521,7 @@ namespace Views
             {
                 this.SetOnlineStatus(false, true);
             }
-            else if (deviceStatus == ConnectionStatus.Disconnected)
+            else
             {
                 this.SetOnlineStatus(false, false);
             }

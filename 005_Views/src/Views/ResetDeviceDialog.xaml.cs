@@ -32,7 +32,7 @@ namespace Views
         {
             MainWindow.mainWindow.AppSettings.DeviceID = string.Empty;
 
-            MainWindow.mainWindow.ConnectionSettings.OnCheckMeOutPermissionChange();
+            MainWindow.mainWindow.ConnectionSettings.HideDeviceIdPanel();
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Views
         /// <param name="e"></param>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow.mainWindow.ConnectionSettings.OnCheckMeOutPermissionChange();
+            MainWindow.mainWindow.ConnectionSettings.HideDeviceIdPanel();
         }
 
         /// <summary>

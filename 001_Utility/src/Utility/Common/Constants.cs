@@ -20,5 +20,10 @@ namespace Utility.Common
         public const string RestrictWebRuleDescription = "Allows outbound traffic only to the listed addresses";
         public const string BlacklistRuleDescription = "Blocks outbound traffic to the listed addresses";
         public const string MobileRuleDescription = "Allows outbound traffic on LAN and wireless interfaces only";
+
+        /// <summary>
+        /// Base address of the server that answers server-path requests: the BraroNixServerApi app setting.
+        /// </summary>
+        public static string BraroNixServerApi => System.Configuration.ConfigurationManager.AppSettings["BraroNixServerApi"];
     }
 }

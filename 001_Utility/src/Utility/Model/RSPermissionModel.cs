@@ -10,5 +10,6 @@ namespace Utility.Model
             this.RSPermission = _rsPermission;
         }
         public RSPermission RSPermission { get; set; }
+        public bool IsSelected { get; set; }
     }
 }
