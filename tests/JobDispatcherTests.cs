@@ -49,8 +49,10 @@ public class JobDispatcherTests
     [Fact]
     public void NothingIsSentWithoutADeviceId()
     {
+        Func<object> countJobs = () => DBUtility.ExecuteQuery("SELECT COUNT(*) FROM NIXSM_JOBS", null, null, reader => reader.Read() ? reader.GetInt64(0) : -1);
+        object before = countJobs();
         WithDevice("", () => JobDispatcher.SendJob("Subject", "Hello"));
 
-        Assert.Null(ReadJob(""));
+        Assert.Equal(before, countJobs());
     }
 }

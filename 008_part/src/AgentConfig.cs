@@ -1,0 +1,15 @@
+using Utility.Settings;
+
+/// <summary>
+/// The agent's settings, as the service keeps them.
+/// </summary>
+internal static class AgentConfig
+{
+    internal static NixSettings pr
+    {
+        get
+        {
+            return SettingsHelper.Load();
+        }
+    }
+}
