@@ -32,49 +32,49 @@ public class FileDownloaderTests : IDisposable
         baseUrl = "http://127.0.0.1:" + port + "/";
         listener.Prefixes.Add(baseUrl);
         listener.Start();
-        new Thread(Serve) { IsBackground = true }.Start();
+        listener.BeginGetContext(Serve, null);
     }
 
-    private void Serve()
+    private void Serve(IAsyncResult result)
     {
-        while (listener.IsListening)
+        HttpListenerContext context;
+        try
         {
-            try
-            {
-                HttpListenerContext context = listener.GetContext();
-                HttpListenerResponse response = context.Response;
-                int start = 0, end = Content.Length;
-                if (context.Request.Url.AbsolutePath == "/piece")
-                {
-                    start = Math.Min(int.Parse(context.Request.QueryString["index"]) * 8192, Content.Length);
-                    end = Math.Min(start + 8192, Content.Length);
-                }
-                else if (context.Request.Url.AbsolutePath != "/file")
-                {
-                    response.StatusCode = 404;
-                    response.Close();
-                    continue;
-                }
-                else if (context.Request.Headers["Range"] != null)
-                {
-                    start = int.Parse(context.Request.Headers["Range"].Split('=', '-')[1]);
-                    response.StatusCode = 206;
-                }
-                response.AddHeader("Accept-Ranges", "bytes");
-                response.ContentLength64 = end - start;
-                try
-                {
-                    response.OutputStream.Write(Content, start, end - start);
-                    response.Close();
-                }
-                catch (Exception)
-                {
-                    response.Abort();
-                }
-            }
-            catch (Exception)
-            {
-            }
+            context = listener.EndGetContext(result);
+            listener.BeginGetContext(Serve, null);
+        }
+        catch (Exception)
+        {
+            return;
+        }
+        HttpListenerResponse response = context.Response;
+        int start = 0, end = Content.Length;
+        if (context.Request.Url.AbsolutePath == "/piece")
+        {
+            start = Math.Min(int.Parse(context.Request.QueryString["index"]) * 8192, Content.Length);
+            end = Math.Min(start + 8192, Content.Length);
+        }
+        else if (context.Request.Url.AbsolutePath != "/file")
+        {
+            response.StatusCode = 404;
+            response.Close();
+            return;
+        }
+        else if (context.Request.Headers["Range"] != null)
+        {
+            start = int.Parse(context.Request.Headers["Range"].Split('=', '-')[1]);
+            response.StatusCode = 206;
+        }
+        response.AddHeader("Accept-Ranges", "bytes");
+        response.ContentLength64 = end - start;
+        try
+        {
+            response.OutputStream.Write(Content, start, end - start);
+            response.Close();
+        }
+        catch (Exception)
+        {
+            response.Abort();
         }
     }
 
