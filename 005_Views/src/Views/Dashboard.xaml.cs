@@ -469,15 +469,11 @@ namespace Views
 
         #region System Profile
         /// <summary>
-        /// Shows this settings page, behind the password when one is set.
+        /// Shows this settings page as the Settings button does: behind the password when one is set.
         /// </summary>
         public void ShowSystemProfilePage()
         {
-            MainWindow window = MainWindow.mainWindow;
-            if (string.IsNullOrEmpty(window.AppSettings.Password))
-                window.ApplySettingsToPanel();
-            else
-                window.ShowLoading();
+            MainWindow.mainWindow.SettingsBtn_Click(this, null);
         }
         #endregion
 

@@ -350,7 +350,7 @@ namespace Views
             this.SettingsGrid.Visibility = Visibility.Collapsed;
         }
 
-        private void SettingsBtn_Click(object sender, RoutedEventArgs e)
+        internal void SettingsBtn_Click(object sender, RoutedEventArgs e)
         {
             if (this.AppSettings == null || string.IsNullOrEmpty(this.AppSettings.Password))
             {
