@@ -13,7 +13,7 @@ public static class StringTable
 
     public static string Get(int id)
     {
-        return "Get" + id;
+        return bp(id);
     }
 
     public static string gl(int id)

@@ -181,7 +181,7 @@ namespace Startup
                                 if (s.StartsWith("HKEY_CURRENT_USER", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     scope = GroupPolicySection.User;
-                                    s = Regex.Replace(s, "HKEY_CURRENT_USER", string.Empty, RegexOptions.IgnoreCase);
+                                    s = Regex.Replace(s, @"HKEY_CURRENT_USER\\?", string.Empty, RegexOptions.IgnoreCase);
                                 }
                                 using (RegistryKey root = gpo.GetRootRegistryKey(scope))
                                 {

@@ -15,7 +15,7 @@ namespace Views
 
         private void OK_Button_Click(object sender, RoutedEventArgs e)
         {
-            string pwd = MD5.DecryptString(MainWindow.mainWindow.AppSettings.Password, String.Empty);
+            string pwd = MD5.DecryptString(MainWindow.mainWindow.AppSettings.Password, Constants.KeyResource);
             if (!string.IsNullOrEmpty(passwordBox.Password))
             {
                 if (pwd.Equals(passwordBox.Password))
