@@ -63,16 +63,16 @@ public class PayloadHelperTests
     [Theory]
     [InlineData(WifiSecurityType.OPEN, "open", "none", null, null)]
     [InlineData(WifiSecurityType.WEP, "open", "WEP", "networkKey", "12345")]
-    [InlineData(WifiSecurityType.WPA2, "WPA2PSK", "AES", "passPhrase", "secret-pass")]
+    [InlineData(WifiSecurityType.WPA2, "WPA2PSK", "AES", "passPhrase", "secret&<pass")]
     [InlineData(WifiSecurityType.WPA2_ENTERPRISE, "WPA2", "AES", null, null)]
     public void WlanProfileIsValidForEachSecurityType(WifiSecurityType type, string authentication, string encryption, string keyType, string key)
     {
-        var wifi = new WifiConfigurationModel("Office", "user", key, type, false, true);
+        var wifi = new WifiConfigurationModel("R&D Office", "user", key, type, false, true);
         XNamespace ns = "http://www.microsoft.com/networking/WLAN/profile/v1";
         var profile = XDocument.Parse(PayloadHelper.GetWlanXml(wifi)).Root;
 
-        Assert.Equal("Office", profile.Element(ns + "name").Value);
-        Assert.Equal("Office", profile.Descendants(ns + "SSID").Single().Element(ns + "name").Value);
+        Assert.Equal("R&D Office", profile.Element(ns + "name").Value);
+        Assert.Equal("R&D Office", profile.Descendants(ns + "SSID").Single().Element(ns + "name").Value);
         Assert.Equal("true", profile.Descendants(ns + "nonBroadcast").Single().Value);
         Assert.Equal("manual", profile.Element(ns + "connectionMode").Value);
         var security = profile.Element(ns + "MSM").Element(ns + "security");
@@ -95,14 +95,14 @@ public class PayloadHelperTests
     [Fact]
     public void EapXmlHoldsTheUserCredentials()
     {
-        var root = XDocument.Parse(PayloadHelper.GetEAPXml("Office", "alice", "pa55")).Root;
+        var root = XDocument.Parse(PayloadHelper.GetEAPXml("R&D", "alice<x>", "pa55&")).Root;
         XNamespace chap = "http://www.microsoft.com/provisioning/MsChapV2UserPropertiesV1";
         XNamespace peap = "http://www.microsoft.com/provisioning/MsPeapUserPropertiesV1";
 
         Assert.Equal("EapHostUserCredentials", root.Name.LocalName);
-        Assert.Equal("Office", root.Descendants(peap + "RoutingIdentity").Single().Value);
-        Assert.Equal("alice", root.Descendants(chap + "Username").Single().Value);
-        Assert.Equal("pa55", root.Descendants(chap + "Password").Single().Value);
+        Assert.Equal("R&D", root.Descendants(peap + "RoutingIdentity").Single().Value);
+        Assert.Equal("alice<x>", root.Descendants(chap + "Username").Single().Value);
+        Assert.Equal("pa55&", root.Descendants(chap + "Password").Single().Value);
     }
 
     // The writer's UTF-8 byte order mark leads the string; it is a proper BOM once sent as UTF-8.

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using Utility;
 using Utility.Common;
 using Utility.Enums;
 using Utility.Model;
+using Utility.Serializer;
 using Utility.Settings;
 using Xunit;
 
@@ -27,6 +29,18 @@ public class SettingsTests
         Assert.NotNull(loaded.DataUsagePolicy);
 
         Assert.Null(SettingsHelper.Load(path + ".missing"));
+    }
+
+    [Fact]
+    public void BinarySettingsLoadBackAndAFileOfAnotherTypeIsRefused()
+    {
+        string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bin");
+        var binary = ObjectXMLSerializer<NixSettings>.SerializedFormat.Binary;
+        ObjectXMLSerializer<NixSettings>.Save(new NixSettings { DeviceID = "D1" }, path, binary);
+        Assert.Equal("D1", ObjectXMLSerializer<NixSettings>.Load(path, binary).DeviceID);
+
+        ObjectXMLSerializer<Version>.Save(new Version(1, 2), path, ObjectXMLSerializer<Version>.SerializedFormat.Binary);
+        Assert.Throws<SerializationException>(() => ObjectXMLSerializer<NixSettings>.Load(path, binary));
     }
 
     [Fact]

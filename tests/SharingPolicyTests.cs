@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using FileStore.Model;
 using Utility.Settings;
 using Xunit;
@@ -83,6 +85,11 @@ public class SharingPolicyTests
 
         FileSharingPolicyModel reloaded = SharingPolicyHelper.LoadPolicies(false, PolicyJson).subItemsJsonArray[0];
         Assert.NotSame(SharingPolicyHelper.FindByGuid("sp-a", reloaded), SharingPolicyHelper.IndexPolicies(reloaded)["sp-a"]);
+
+        // A node without a child list is indexed, and the map stays for later calls.
+        var loose = new FileSharingPolicyModel { GUID = "sp-loose" };
+        Assert.Same(loose, SharingPolicyHelper.IndexPolicies(loose)["sp-loose"]);
+        Assert.Same(root, SharingPolicyHelper.IndexPolicies(root)["sp-root"]);
     }
 
     [Fact]
@@ -152,14 +159,29 @@ public class SharingPolicyTests
     }
 
     [Fact]
-    public void SubItemsComparerFindsOnlyEntriesSharingOneChildList()
+    public void SubItemsComparerMatchesEntriesHoldingTheSameChildren()
     {
-        var a = new FileSharingPolicyModel { subItemsJsonArray = new ObservableCollection<FileSharingPolicyModel>() };
-        var b = new FileSharingPolicyModel { subItemsJsonArray = new ObservableCollection<FileSharingPolicyModel>() };
+        var child = new FileSharingPolicyModel();
+        var a = new FileSharingPolicyModel { subItemsJsonArray = new ObservableCollection<FileSharingPolicyModel> { child } };
+        var b = new FileSharingPolicyModel { subItemsJsonArray = new ObservableCollection<FileSharingPolicyModel> { child } };
+        var c = new FileSharingPolicyModel { subItemsJsonArray = new ObservableCollection<FileSharingPolicyModel> { new FileSharingPolicyModel() } };
         var comparer = new SubItemsComparer();
 
-        Assert.True(comparer.Equals(a, a));
-        Assert.False(comparer.Equals(a, b));
-        Assert.Equal(new[] { a, b }, new[] { a, b, a }.Distinct(comparer));
+        Assert.True(comparer.Equals(a, b));
+        Assert.False(comparer.Equals(a, c));
+        Assert.Equal(new[] { a, c }, new[] { a, b, c }.Distinct(comparer));
+        // An entry without a child list, or none at all, equals only itself.
+        Assert.False(comparer.Equals(child, a));
+        Assert.True(comparer.Equals(null, null));
+    }
+
+    [Fact]
+    public void XmlRepliesAreFlattenedByElementPath()
+    {
+        var values = new Dictionary<string, List<string>>();
+        SharingPolicyHelper.ParseXmlValues(values, new MemoryStream(Encoding.UTF8.GetBytes("<a><b><![CDATA[x]]></b><b><![CDATA[y]]></b><c>z</c><d/></a>")));
+        Assert.Equal(new[] { "x", "y" }, values["ab"]);
+        Assert.Equal(new[] { "z" }, values["ac"]);
+        Assert.Equal(new string[] { null }, values["ad"]);
     }
 }

@@ -1,5 +1,6 @@
 /*
- * Plain holder grouping an HTTP web request, a content string and a start time.
+ * Plain holder grouping an HTTP web request, a content string, a start time and the callback
+ * that hears the request's outcome.
  */
 using System;
 using System.Net;
@@ -9,4 +10,5 @@ public sealed class DownloadSession
     public HttpWebRequest Request;
     public string Content;
     public DateTime StartedAt;
+    public Action<string> Callback;
 }

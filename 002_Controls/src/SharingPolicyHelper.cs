@@ -146,7 +146,8 @@ public sealed class SharingPolicyHelper
         if (initializeDefaultValues)
         {
             //add customer root only if not already added
-            ObservableCollection<FileSharingPolicyModel> collection = mainModel.subItemsJsonArray;
+            // JSON that did not parse leaves no child list; the default folders then start a new one.
+            ObservableCollection<FileSharingPolicyModel> collection = mainModel.subItemsJsonArray ?? (mainModel.subItemsJsonArray = new ObservableCollection<FileSharingPolicyModel>());
             // Only top-level entries are checked, against tokens rebuilt from the current device
             // settings; if the customer or device-user ID changed, a new default folder is added
             // beside the old one.
@@ -285,8 +286,8 @@ public sealed class SharingPolicyHelper
                             if (!rssHash.ContainsKey(fullName))
                             {
                                 rssHash[fullName]=new List<string>();
-                                rssHash[fullName].Add(value);
                             }
+                            rssHash[fullName].Add(value);
                         }
                         if (reader.NodeType == XmlNodeType.EndElement)
                         {
@@ -311,7 +312,11 @@ public sealed class SharingPolicyHelper
 
         }
         catch (Exception ex)
-        {}
+        {
+            // A reply that does not parse gives no values, not the part read before the error.
+            LogError(ex);
+            rssHash.Clear();
+        }
     }
 
     /// <summary>
@@ -490,7 +495,7 @@ public sealed class SharingPolicyHelper
         try
         {
             // When newData holds neither root, data is rebuilt as the old customer item, the old
-            // device item, then every new item, dropping other old top-level entries; that
+            // device item (each where data has it), then every new item, dropping other old top-level entries; that
             // reassignment is why data is passed by ref. Example: data [C, D, X] and newData [Y]
             // give [C, D, Y].
             string customerGUID = BuildCustomerToken();
@@ -507,8 +512,10 @@ public sealed class SharingPolicyHelper
                 FileSharingPolicyModel deviceItem = (from level1 in data
                                                      where level1.GUID == deviceGUID
                                                      select level1).FirstOrDefault();
-                merged.Add(customerItem);
-                merged.Add(deviceItem);
+                if (customerItem != null)
+                    merged.Add(customerItem);
+                if (deviceItem != null)
+                    merged.Add(deviceItem);
                 foreach (FileSharingPolicyModel item in newData)
                 {
                     merged.Add(item);
@@ -573,9 +580,10 @@ public sealed class SharingPolicyHelper
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            PoliciesByGuid = null;
+            // The entries indexed so far stay; the map is shared by later calls.
+            LogError(ex);
         }
         return PoliciesByGuid;
     }

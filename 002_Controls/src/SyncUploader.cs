@@ -6,7 +6,7 @@
  * Content-Encoding header was set, and starts BeginGetResponse. OnResponseReady decompresses the
  * reply if needed, buffers it in memory and hands it to ProcessResponse, which dispatches on the
  * IS_RESULT value. Every result, success or failure, ends in LogHttpReqRes, which invokes the
- * callback held in the static ackAction.
+ * callback of its own Upload call, carried on the session.
  */
 using System;
 using System.Collections.Generic;
@@ -23,12 +23,6 @@ using static FileStore.AppConsts;
 /// </summary>
 public sealed class SyncUploader
 {
-    /// <summary>
-    /// Holds the callback for all outcome messages; each Upload call overwrites it, so a reply is
-    /// reported to whichever action was stored most recently.
-    /// </summary>
-    private static Action<string> ackAction;
-
     private static DateTime lastRequestTime = default(DateTime);
 
     /// <summary>
@@ -53,14 +47,10 @@ public sealed class SyncUploader
     /// </summary>
     internal static DownloadSession Upload(string commPacket, string serAPI, bool compress, Action<string> sucAction)
     {
-        // Stored before validation so that the early failures below are also reported to this
-        // caller.
-        ackAction = sucAction;
-
         if (string.IsNullOrWhiteSpace(commPacket))
         {
             SharingPolicyHelper.LogInfo(TRACENAMEUNMsgReqNull);
-            LogHttpReqRes(TRACENAMEUNMsgReqError);
+            LogHttpReqRes(sucAction, TRACENAMEUNMsgReqError);
             return null;
         }
 
@@ -69,7 +59,7 @@ public sealed class SyncUploader
         if (string.IsNullOrWhiteSpace(serverPath))
         {
             SharingPolicyHelper.LogInfo(TRACENAMEUNMsgReqUnSet);
-            LogHttpReqRes(TRACENAMEUNMsgReqError);
+            LogHttpReqRes(sucAction, TRACENAMEUNMsgReqError);
             return null;
         }
 
@@ -77,6 +67,7 @@ public sealed class SyncUploader
         {
             lastRequestTime = DateTime.Now;
             reqData = new DownloadSession();
+            reqData.Callback = sucAction;
 
             if (serverPath.EndsWith(DELIMITERSLASH) == false)
             {
@@ -117,7 +108,7 @@ public sealed class SyncUploader
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(TRACENAMEUNMsgReqError);
+            LogHttpReqRes(sucAction, TRACENAMEUNMsgReqError);
 
             return null;
         }
@@ -127,9 +118,9 @@ public sealed class SyncUploader
 
     static void OnRequestStreamReady(IAsyncResult asyncResult)
     {
+        DownloadSession reqData = asyncResult.AsyncState as DownloadSession;
         try
         {
-            DownloadSession reqData = asyncResult.AsyncState as DownloadSession;
             Stream inputStream = reqData.Request.EndGetRequestStream(asyncResult);
             StreamWriter wrStream;
 
@@ -154,13 +145,19 @@ public sealed class SyncUploader
                 SharingPolicyHelper.LogError(cex);
             }
 
-            wrStream.Write(reqData.Content);
-            wrStream.Flush();
-            // Closing the writer also closes the GZipStream beneath it, which writes the gzip
-            // trailer; until then the compressed body is incomplete.
-            wrStream.Close();
+            try
+            {
+                wrStream.Write(reqData.Content);
+                wrStream.Flush();
+            }
+            finally
+            {
+                // Closing the writer also closes the GZipStream beneath it, which writes the gzip
+                // trailer; until then the compressed body is incomplete.
+                wrStream.Close();
 
-            inputStream.Close();
+                inputStream.Close();
+            }
             // The response is requested only after the body stream is closed, because the request
             // does not complete before that.
             reqData.Request.BeginGetResponse(new AsyncCallback(OnResponseReady), reqData);
@@ -168,7 +165,7 @@ public sealed class SyncUploader
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(TRACENAMEUNMsgReqError);
+            LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
 
             return;
         }
@@ -214,8 +211,10 @@ public sealed class SyncUploader
         }
         catch (Exception ex)
         {
+            // An error status comes as a WebException whose response is still open.
+            (ex as WebException)?.Response?.Close();
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(TRACENAMEUNMsgReqError);
+            LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
 
             return;
         }
@@ -272,8 +271,8 @@ public sealed class SyncUploader
     }
 
     /// <summary>
-    /// An empty parse returns without calling the callback, and an IS_RESULT value matching none of
-    /// the three branches is also dropped silently.
+    /// An empty parse, an IS_RESULT value matching none of the three branches and a failure are
+    /// reported to the callback as the request error.
     /// </summary>
     public static void ProcessResponse(MemoryStream memStm, DownloadSession reqData)
     {
@@ -284,6 +283,7 @@ public sealed class SyncUploader
 
             if (xnReqRes.Count <= 0)
             {
+                LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
                 return;
             }
 
@@ -295,34 +295,39 @@ public sealed class SyncUploader
 
             if (xMIsResult == OBJNULL)
             {
-                ReportSaveResult(xnReqRes);
+                ReportSaveResult(xnReqRes, reqData.Callback);
             }
             else if (xMIsResult == 條案共有資訊鎖有人正使用YN)
             {
-                ReportFolderPolicy(xnReqRes);
+                ReportFolderPolicy(xnReqRes, reqData.Callback);
             }
             else if (xMIsResult == SYSISLOCKARRAYBYONEHOWHOPROGYN)
             {
-                ProcFolderPolicyData(xnReqRes);
+                ProcFolderPolicyData(xnReqRes, reqData.Callback);
+            }
+            else
+            {
+                LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
             }
         }
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
+            LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
         }
     }
 
     /// <summary>
     /// Forwards the server's ERR_MSG text to the callback as the outcome.
     /// </summary>
-    static void ReportSaveResult(Dictionary<string, List<string>> xnReqRes)
+    static void ReportSaveResult(Dictionary<string, List<string>> xnReqRes, Action<string> ackAction)
     {
-        LogHttpReqRes(SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
+        LogHttpReqRes(ackAction, SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
     }
 
-    static void ReportFolderPolicy(Dictionary<string, List<string>> xnReqRes)
+    static void ReportFolderPolicy(Dictionary<string, List<string>> xnReqRes, Action<string> ackAction)
     {
-        LogHttpReqRes(SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
+        LogHttpReqRes(ackAction, SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
     }
 
     /// <summary>
@@ -331,7 +336,7 @@ public sealed class SyncUploader
     /// blank value, a null load, a missing root list or an exception falls through to the error
     /// message at the end.
     /// </summary>
-    static void ProcFolderPolicyData(Dictionary<string, List<string>> xnReqRes)
+    static void ProcFolderPolicyData(Dictionary<string, List<string>> xnReqRes, Action<string> ackAction)
     {
         try
         {
@@ -356,7 +361,7 @@ public sealed class SyncUploader
                         SharingPolicyHelper.MergePolicies(ref subJsonArray, subSubJsonArray);   //將條案傳管政策更新
                         SharingPolicyHelper.WriteTextFile(SharingPolicyHelper.SerializePolicies(subJsonArray), Path.Combine(AppPaths.DataFolder, FSPOLICYJSONFILE));
 
-                        LogHttpReqRes(SAVESUCCESS);
+                        LogHttpReqRes(ackAction, SAVESUCCESS);
                         return;
                     }
                 }
@@ -367,13 +372,13 @@ public sealed class SyncUploader
             SharingPolicyHelper.LogError(ex);
         }
 
-        LogHttpReqRes(TRACENAMEUNMsgReqError);  //wrong return data logging
+        LogHttpReqRes(ackAction, TRACENAMEUNMsgReqError);  //wrong return data logging
     }
 
     /// <summary>
     /// Every outcome path ends here; when no callback is set, the message is dropped.
     /// </summary>
-    static void LogHttpReqRes(string logMsg)
+    static void LogHttpReqRes(Action<string> ackAction, string logMsg)
     {
         if (ackAction != null)
         {

@@ -37,6 +37,8 @@ public sealed class XmlRequestBuilder
             XmlWriterSettings settings = new XmlWriterSettings();
             // The server receives indented text with newlines between elements.
             settings.Indent = true;
+            // No byte order mark, so the string starts with the XML declaration.
+            settings.Encoding = new System.Text.UTF8Encoding(false);
 
             MemoryStream memStm = new MemoryStream();
             // WriteStartDocument declares UTF-8, which matches the decoding below.
@@ -107,6 +109,7 @@ public sealed class XmlRequestBuilder
         {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
+            settings.Encoding = new System.Text.UTF8Encoding(false);
 
             MemoryStream memStm = new MemoryStream();
             XmlWriter xDoc = XmlWriter.Create(memStm, settings);
@@ -170,6 +173,7 @@ public sealed class XmlRequestBuilder
         {
             XmlWriterSettings settings = new XmlWriterSettings();
             settings.Indent = true;
+            settings.Encoding = new System.Text.UTF8Encoding(false);
 
             MemoryStream memStm = new MemoryStream();
             XmlWriter xDoc = XmlWriter.Create(memStm, settings);

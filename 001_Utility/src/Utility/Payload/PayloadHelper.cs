@@ -5,6 +5,7 @@ using Utility.Enums;
 using Utility.Model;
 using LoggerdotNET;
 using System;
+using System.Security;
 
 namespace Utility.Payload
 {
@@ -189,10 +190,10 @@ namespace Utility.Payload
             {
                 builder.AppendLine(PayloadKeyConstant.HeaderXmlNode);
                 builder.AppendLine(PayloadKeyConstant.WifiprofileXmlNode);
-                builder.AppendLine(string.Format(PayloadKeyConstant.WifiprofilessidXmlNode, wifiProfile.SSID));
+                builder.AppendLine(string.Format(PayloadKeyConstant.WifiprofilessidXmlNode, SecurityElement.Escape(wifiProfile.SSID)));
                 builder.AppendLine(PayloadKeyConstant.SsidConfigXmlNode);
                 builder.AppendLine(PayloadKeyConstant.SsidxmlnsXmlNode);
-                builder.AppendLine(string.Format(PayloadKeyConstant.WifiprofilessidXmlNode, wifiProfile.SSID));
+                builder.AppendLine(string.Format(PayloadKeyConstant.WifiprofilessidXmlNode, SecurityElement.Escape(wifiProfile.SSID)));
                 builder.AppendLine(PayloadKeyConstant.SsidClosenodeXmlNode);
 
                 if (wifiProfile.HiddenNetwork)
@@ -261,7 +262,7 @@ namespace Utility.Payload
                             builder.AppendLine(PayloadKeyConstant.KeyTypePassphrase);
                         }
                         builder.AppendLine(PayloadKeyConstant.ProtectedNode);
-                        builder.AppendLine(string.Format(PayloadKeyConstant.KeyMaterial, wifiProfile.Password));
+                        builder.AppendLine(string.Format(PayloadKeyConstant.KeyMaterial, SecurityElement.Escape(wifiProfile.Password)));
                         builder.AppendLine(PayloadKeyConstant.KeyClosenodeSharedkey);
                     }
                 }
@@ -369,12 +370,12 @@ namespace Utility.Payload
                 builder.AppendLine(PayloadKeyConstant.EAPConfigMethodTypeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigUserInfoNodeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigUserPropertiesXMLNode);
-                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigUserNameAttrXMLNode, profileName));
+                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigUserNameAttrXMLNode, SecurityElement.Escape(profileName)));
                 builder.AppendLine(PayloadKeyConstant.EAPConfigMethodTypeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigUserInnerConfigXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigPasswordAttrXMLNode);
-                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigEmbeddedUserNameAttrXMLNode, userName));
-                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigEmbeddedPasswordAttrXMLNode, password));
+                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigEmbeddedUserNameAttrXMLNode, SecurityElement.Escape(userName)));
+                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigEmbeddedPasswordAttrXMLNode, SecurityElement.Escape(password)));
                 builder.AppendLine(PayloadKeyConstant.EAPConfigEmbeddedUsernodeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPconfigAuthididNodeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPconfigAuthorIDXMLNode);

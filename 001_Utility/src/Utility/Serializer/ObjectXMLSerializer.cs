@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.IO.IsolatedStorage;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml;
@@ -184,13 +187,54 @@ namespace Utility.Serializer
                 ? new FileStream(filename, FileMode.Open, FileAccess.Read)
                 : new IsolatedStorageFileStream(filename, FileMode.Open, isolatedStorageDirectory))
             {
-                var readObject = new BinaryFormatter().Deserialize(fileStream) as T;
+                var readObject = new BinaryFormatter { Binder = new FieldTypeBinder() }.Deserialize(fileStream) as T;
                 if (readObject != null)
                 {
                     returnObject = readObject;
                 }
             }
             return returnObject;
+        }
+
+        // Binds only T and the types its serialized fields can hold, so a file names no other type.
+        private sealed class FieldTypeBinder : SerializationBinder
+        {
+            public override Type BindToType(String assemblyName, String typeName)
+            {
+                var types = new HashSet<Type>();
+                AddFieldTypes(typeof(T), types);
+                foreach (var type in types)
+                {
+                    if (type.FullName == typeName && type.Assembly.FullName == assemblyName)
+                    {
+                        return type;
+                    }
+                }
+                throw new SerializationException("Type not expected in " + typeof(T).Name + ": " + typeName);
+            }
+
+            private static void AddFieldTypes(Type type, HashSet<Type> types)
+            {
+                if (type == null || !types.Add(type))
+                {
+                    return;
+                }
+                AddFieldTypes(type.GetElementType(), types);
+                foreach (var argument in type.GetGenericArguments())
+                {
+                    AddFieldTypes(argument, types);
+                }
+                for (var declaring = type; declaring != null; declaring = declaring.BaseType)
+                {
+                    foreach (var field in declaring.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (!field.IsNotSerialized)
+                        {
+                            AddFieldTypes(field.FieldType, types);
+                        }
+                    }
+                }
+            }
         }
         #endregion
 
@@ -273,9 +317,11 @@ namespace Utility.Serializer
 
         private static void Save(T serializableObject, Type[] extraTypes, String path, IsolatedStorageFile isolatedStorageDirectory)
         {
-            using (var fileStream = GetFileStream(isolatedStorageDirectory, path))
+            // Serialized first, so a failure leaves the saved file as it was.
+            byte[] bytes;
+            using (var buffer = new MemoryStream())
             {
-                using (var xmlWriter = XmlWriter.Create(fileStream, new XmlWriterSettings()
+                using (var xmlWriter = XmlWriter.Create(buffer, new XmlWriterSettings()
                   {
                       OmitXmlDeclaration = true,
                       Indent = true,
@@ -289,15 +335,22 @@ namespace Utility.Serializer
                         xmlWriter, serializableObject, xmlSerializerNamespaces);
                     xmlWriter.Flush();
                 }
+                bytes = buffer.ToArray();
+            }
+            using (var fileStream = GetFileStream(isolatedStorageDirectory, path))
+            {
+                fileStream.Write(bytes, 0, bytes.Length);
             }
         }
         private static void SaveBinary(T serializableObject, String filename, IsolatedStorageFile isolatedStorageDirectory)
         {
+            var buffer = new MemoryStream();
+            BinaryFormatter bf = new BinaryFormatter();
+
+            bf.Serialize(buffer, serializableObject);
             using (var fileStream = GetFileStream(isolatedStorageDirectory, filename))
             {
-                BinaryFormatter bf = new BinaryFormatter();
-
-                bf.Serialize(fileStream, serializableObject);
+                buffer.WriteTo(fileStream);
             }
         }
         #endregion

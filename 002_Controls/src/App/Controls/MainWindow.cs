@@ -176,7 +176,7 @@ namespace App.Controls
             if (tempModel != null && tempModel.subItemsJsonArray != null && tempModel.subItemsJsonArray.Count > 0)
             {
               string fileServiceGuid = SharingPolicyHelper.BuildCustomerToken();
-              string readWriteFileServiceGuid = SharingPolicyHelper.BuildCustomerToken();
+              string readWriteFileServiceGuid = SharingPolicyHelper.BuildAuthToken();
               // Matches a top-level item whose GUID equals either token. If any item matches, the
               // whole new tree replaces MainModel; otherwise the new items are merged into the
               // existing tree.
@@ -303,16 +303,16 @@ namespace App.Controls
     }
 
     /// <summary>
-    /// Navigation (into a folder or back out) ends here. Because UpdateButtons runs before
-    /// CurrentModel changes, the upload button is judged against the folder being left.
+    /// Navigation (into a folder or back out) ends here. UpdateButtons runs after CurrentModel
+    /// changes, so the upload button is judged against the folder being entered.
     /// </summary>
     private void GoBackFile(FileSharingPolicyModel currentFolder)
     {
       try{
+        CurrentModel = currentFolder;
+
         // Refresh the buttons
         UpdateButtons();
-        
-        CurrentModel = currentFolder;
 
         // platform view component changed
         RaisePropertyChanged(nameof(CurrentModel));
