@@ -35,13 +35,13 @@ namespace LoggerdotNET
             try
             {
                 String sPathName = path;
-                FileStream fs = new FileStream(sPathName, FileMode.OpenOrCreate, FileAccess.Write);
-                StreamWriter m_streamWriter = new StreamWriter(fs);
-                m_streamWriter.BaseStream.Seek(0, SeekOrigin.End);
-                m_streamWriter.WriteLine(DateTime.Now + " :: " + message);
-                m_streamWriter.Flush();
-                m_streamWriter.Close();
-                fs.Close();
+                using (FileStream fs = new FileStream(sPathName, FileMode.OpenOrCreate, FileAccess.Write))
+                using (StreamWriter m_streamWriter = new StreamWriter(fs))
+                {
+                    m_streamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                    m_streamWriter.WriteLine(DateTime.Now + " :: " + message);
+                    m_streamWriter.Flush();
+                }
             } catch (Exception)
             {
 

@@ -41,20 +41,19 @@ public sealed class SystemHelper
     {
         try
         {
-            var service = new ServiceController(Constants.NixService);
-
+            using (var service = new ServiceController(Constants.NixService))
             if (service != null)
             {
                 if (enable)
                 {
                     service.Start();
-                    service.WaitForStatus(ServiceControllerStatus.Running);
+                    service.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                 }
                 else
                 {
                     // enable is false.
                     service.Stop();
-                    service.WaitForStatus(ServiceControllerStatus.Stopped);
+                    service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                 }
             }
         }

@@ -68,8 +68,9 @@ public sealed class ServiceClient
             {
                 // Inform windows plugin to open the windows
                 proxy.HandleRSupportRequest(applicationName, permission);
+                ((ICommunicationObject)proxy).Close();
             }
-            catch (Exception) { }
+            catch (Exception) { ((ICommunicationObject)proxy).Abort(); }
         }
     }
 
@@ -83,9 +84,9 @@ public sealed class ServiceClient
             try
             {
                 status = proxy.GetDeviceStatus();
-
+                ((ICommunicationObject)proxy).Close();
             }
-            catch (Exception) { }
+            catch (Exception) { ((ICommunicationObject)proxy).Abort(); }
         }
 
         return status;

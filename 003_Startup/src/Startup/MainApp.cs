@@ -77,7 +77,7 @@ namespace Startup
                             string packageFullName = (applicationinfomodelignore.packageFullName ?? string.Empty).Replace("'", "''");
                             string script = string.Format(forceignorelist
                                 ? "Remove-AppxPackage -Package '{0}' -AllUsers"
-                                : "Get-AppXPackage -User (Get-WmiObject -Class:Win32_ComputerSystem | Select-Object Username).Username | Where-Object \"Name -NotIn '{0}'\" | Remove-AppXPackage", packageFullName);
+                                : "Get-AppXPackage -User (Get-WmiObject -Class:Win32_ComputerSystem | Select-Object Username).Username | Where-Object PackageFullName -EQ '{0}' | Remove-AppXPackage", packageFullName);
                             using (PowerShell powerShellInstance = PowerShell.Create())
                             {
                                 powerShellInstance.AddScript(script);
@@ -199,8 +199,8 @@ namespace Startup
                                 }
                             }
                         }
-                        File.Delete(file);
                         gpo.Save();
+                        File.Delete(file);
                     }
                 }
             }

@@ -293,6 +293,7 @@ namespace Views
             if (!NixService)
             {
                 accountPanelView.CurrentAccountID = MainWindow.mainWindow.AppSettings.CustomerID;
+                _oldId = MainWindow.mainWindow.AppSettings.CustomerID;
                 accountPanelView.CustomerIdTextBox.Text = MainWindow.mainWindow.AppSettings.CustomerID;
                 ShowAccountPanel();
             }

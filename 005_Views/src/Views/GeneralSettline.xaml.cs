@@ -210,6 +210,7 @@ namespace Views
                         {
                             HttpWebResponse x = (HttpWebResponse)request.EndGetResponse(ar);
                             executeSettings = x.StatusCode == HttpStatusCode.OK;
+                            x.Close();
 
                         }
                     }

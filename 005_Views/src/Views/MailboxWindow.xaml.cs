@@ -14,6 +14,7 @@ namespace Views
             this.InitializeComponent();
             this.Loaded += this.Window_Loaded;
             SystemEvents.DisplaySettingsChanged += new EventHandler(this.DisplaySettingsChanged);
+            this.Closed += (sender, e) => SystemEvents.DisplaySettingsChanged -= this.DisplaySettingsChanged;
         }
 
         private void DisplaySettingsChanged(object sender, EventArgs e)
@@ -79,7 +80,7 @@ namespace Views
         public bool HasSelectedMessage()
         {
             ChatMessage selectedMessage = MainWindow.mainWindow.SelectedMessage;
-            if (((selectedMessage != null) && (selectedMessage.Message == null)) && ((selectedMessage.Time == null) && (selectedMessage.Subject == null)))
+            if ((selectedMessage == null) || ((selectedMessage.Message == null) && ((selectedMessage.Time == null) && (selectedMessage.Subject == null))))
             {
                 return false;
             }

@@ -413,7 +413,8 @@ namespace Views
             List<ChatMessage> source = Enumerable.ToList<ChatMessage>(from message in this.Messages
                 where message.isSelected
                 select message);
-            if ((source.Count == 0) && (this.SelectedMessage != null))
+            // After a delete SelectedMessage is a blank placeholder, not one of the messages.
+            if ((source.Count == 0) && (this.SelectedMessage != null) && this.Messages.Contains(this.SelectedMessage))
             {
                 source.Add(this.SelectedMessage);
             }
