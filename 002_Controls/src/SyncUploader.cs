@@ -145,19 +145,13 @@ public sealed class SyncUploader
                 SharingPolicyHelper.LogError(cex);
             }
 
-            try
-            {
-                wrStream.Write(reqData.Content);
-                wrStream.Flush();
-            }
-            finally
-            {
-                // Closing the writer also closes the GZipStream beneath it, which writes the gzip
-                // trailer; until then the compressed body is incomplete.
-                wrStream.Close();
+            wrStream.Write(reqData.Content);
+            wrStream.Flush();
+            // Closing the writer also closes the GZipStream beneath it, which writes the gzip
+            // trailer; until then the compressed body is incomplete.
+            wrStream.Close();
 
-                inputStream.Close();
-            }
+            inputStream.Close();
             // The response is requested only after the body stream is closed, because the request
             // does not complete before that.
             reqData.Request.BeginGetResponse(new AsyncCallback(OnResponseReady), reqData);
@@ -211,8 +205,6 @@ public sealed class SyncUploader
         }
         catch (Exception ex)
         {
-            // An error status comes as a WebException whose response is still open.
-            (ex as WebException)?.Response?.Close();
             SharingPolicyHelper.LogError(ex);
             LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
 

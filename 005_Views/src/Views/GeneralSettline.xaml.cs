@@ -210,7 +210,6 @@ namespace Views
                         {
                             HttpWebResponse x = (HttpWebResponse)request.EndGetResponse(ar);
                             executeSettings = x.StatusCode == HttpStatusCode.OK;
-                            x.Close();
 
                         }
                     }
