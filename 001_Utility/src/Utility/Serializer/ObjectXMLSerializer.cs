@@ -199,11 +199,17 @@ namespace Utility.Serializer
         // Binds only T and the types its serialized fields can hold, so a file names no other type.
         private sealed class FieldTypeBinder : SerializationBinder
         {
+            // Gathered once for T; only read afterwards.
+            private static readonly HashSet<Type> fieldTypes = new HashSet<Type>();
+
+            static FieldTypeBinder()
+            {
+                AddFieldTypes(typeof(T), fieldTypes);
+            }
+
             public override Type BindToType(String assemblyName, String typeName)
             {
-                var types = new HashSet<Type>();
-                AddFieldTypes(typeof(T), types);
-                foreach (var type in types)
+                foreach (var type in fieldTypes)
                 {
                     if (type.FullName == typeName && type.Assembly.FullName == assemblyName)
                     {
