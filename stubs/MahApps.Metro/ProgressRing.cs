@@ -1,6 +1,6 @@
 /*
  * Stand-in for MahApps.Metro's ProgressRing (the package is not served here): a plain control under
- * the same XML namespace, with nothing beyond what 002_Controls' markup sets (a name).
+ * the same XML namespace, with nothing beyond what FileStore's markup sets (a name).
  */
 using System.Windows.Controls;
 using System.Windows.Markup;
