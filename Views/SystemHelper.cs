@@ -86,7 +86,7 @@ public sealed class SystemHelper
         {
             using (var client = new HttpClient())
             {
-                var severPathResponseXml = PayloadHelper.GetSeverPathXml(serverList);
+                var severPathResponseXml = PayloadHelper.GetServerPathXml(serverList);
                 var severPathResponseContent = new StringContent(severPathResponseXml, Encoding.UTF8, "application/xml");
                 var response = await client.PostAsync($"{Constants.BraroNixServerApi}/packet/pingservers", severPathResponseContent);
                 var responseString = await response.Content.ReadAsStringAsync();

@@ -31,7 +31,7 @@ public class PayloadHelperTests
     [Fact]
     public void ServerPathXmlAsksForTheCustomersServer()
     {
-        var root = Parse(PayloadHelper.GetSeverPathXml("C42")).Root;
+        var root = Parse(PayloadHelper.GetServerPathXml("C42")).Root;
         Assert.Equal(PayloadKeys.MsgType_Request + PayloadKeys.MsgType_Server, Value(root, PayloadKeys.MessageTypeNode));
         Assert.Equal("C42", Value(root, PayloadKeys.CustomerIDNode));
     }

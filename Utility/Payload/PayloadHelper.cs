@@ -97,7 +97,7 @@ namespace Utility.Payload
         /// </summary>
         /// <param name="CustomerID">CustomerID</param>
         /// <returns>ServerPathXml</returns>
-        public static string GetSeverPathXml(string CustomerID)
+        public static string GetServerPathXml(string CustomerID)
         {
             string retXml = null;
             try
