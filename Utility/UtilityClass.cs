@@ -787,14 +787,14 @@ namespace Utility
 
         public static void BlockMobileData()
         {
-            BlacklistDomains();
+            BlockDefaultOutboundTraffic();
             ToggleInterfaceRule(true);
             ToggleFirewallRule(false, Constants.MobileRuleName);
         }
 
         public static void UnblockMobileData()
         {
-            WhitelistDomains();
+            AllowDefaultOutboundTraffic();
             ToggleInterfaceRule(false);
             ToggleFirewallRule(true, Constants.MobileRuleName);
         }
@@ -831,7 +831,7 @@ namespace Utility
                             //so block the default outbound traffic.
                             if (enable && (outboundRule.Action == NET_FW_ACTION_.NET_FW_ACTION_ALLOW))
                             {
-                                BlacklistDomains();
+                                BlockDefaultOutboundTraffic();
                             }
                         }
                     }
@@ -847,7 +847,7 @@ namespace Utility
 
         private static void ToggleInterfaceRule(bool addRule)
         {
-            ToggleAllActive(addRule, Constants.InterfaceRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
+            AddOrRemoveFirewallRule(addRule, Constants.InterfaceRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
                 Constants.MobileRuleDescription, Constants.FirewallInterfaceName, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, null);
         }
 
@@ -977,10 +977,10 @@ namespace Utility
         public static void WhitelistDomains(string IpAddresses)
         {
             // Block all outbound traffic so that only the whitelisted domains are allowed
-            BlacklistDomains();
+            BlockDefaultOutboundTraffic();
 
             // Create a rule for whitelist domain as it whitelists only if there is a specific allow rule and block takes precedence over allow.
-            ToggleAllActive(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
+            AddOrRemoveFirewallRule(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
                 Constants.RestrictWebRuleDescription, Constants.KEDomainList, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
 
             ToggleFirewallRule(false, Constants.MobileRuleName);
@@ -992,17 +992,17 @@ namespace Utility
             // the domains mentioned in the block rule will be blocked
             if (!IsAllTrafficBlocked())
             {
-                WhitelistDomains();
+                AllowDefaultOutboundTraffic();
             }
               
-            ToggleAllActive(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_BLOCK,
+            AddOrRemoveFirewallRule(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_BLOCK,
                 Constants.BlacklistRuleDescription, Constants.KEDomainList, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
 
             ToggleFirewallRule(true, Constants.MobileRuleName);
             
         }
 
-        private static void WhitelistDomains()
+        private static void AllowDefaultOutboundTraffic()
         {
             INetFwPolicy2 firewallPolicy = GetFirewallPolicyInstance();
             if (firewallPolicy != null)
@@ -1013,7 +1013,7 @@ namespace Utility
             }
         }
 
-        private static void BlacklistDomains()
+        private static void BlockDefaultOutboundTraffic()
         {
             INetFwPolicy2 firewallPolicy = GetFirewallPolicyInstance();
             if (firewallPolicy != null)
@@ -1029,12 +1029,12 @@ namespace Utility
             RemoveFirewallRule(Constants.WhitelistRuleName);
             if (!IsAllTrafficBlocked())
             {
-                WhitelistDomains();
+                AllowDefaultOutboundTraffic();
             }
             ToggleFirewallRule(true, Constants.MobileRuleName);
         }
 
-        private static void ToggleAllActive(bool addRule, string ruleName, NET_FW_ACTION_ action, string description,
+        private static void AddOrRemoveFirewallRule(bool addRule, string ruleName, NET_FW_ACTION_ action, string description,
             string interfaceTypes, NET_FW_RULE_DIRECTION_ direction, string remoteAddresses)
         {
             try
