@@ -256,7 +256,7 @@ namespace Utility
 
         public static int GetWin10Version()
         { 
-            int minorVersionNumber = -1;
+            int majorVersion = -1;
 
             try
             {
@@ -266,7 +266,7 @@ namespace Utility
                     {
                         object majorVersionNumber = key.GetValue("CurrentMajorVersionNumber");
                         if (majorVersionNumber != null)
-                            int.TryParse(majorVersionNumber.ToString(), out minorVersionNumber);
+                            int.TryParse(majorVersionNumber.ToString(), out majorVersion);
                     }
                 }
             }
@@ -275,7 +275,7 @@ namespace Utility
                 Logger.LogException(exc);
             }
 
-            return minorVersionNumber;
+            return majorVersion;
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace Utility
             return is45Installed;
         }
 
-        public static bool GetProcessUsername(IntPtr processToken, out string userName)
+        public static bool GetProcessUsername(IntPtr processHandle, out string userName)
         {
             bool success = false;
             IntPtr tokenUser = Marshal.AllocHGlobal(256);
@@ -383,22 +383,22 @@ namespace Utility
 
             try
             {
-                IntPtr hluidTokenHandle = IntPtr.Zero;
+                IntPtr tokenHandle = IntPtr.Zero;
                 int tokenSize = 256;
 
                 //Get the main token
-                if (Win32.OpenProcessToken(processToken, (uint)TokenAccessFlag.Query, ref hluidTokenHandle))
+                if (Win32.OpenProcessToken(processHandle, (uint)TokenAccessFlag.Query, ref tokenHandle))
                 {
                     //Get the token userinformation
-                    if (Win32.GetTokenInformation(hluidTokenHandle, Win32.TOKEN_INFORMATION_CLASS.TokenUser, tokenUser, tokenSize, ref tokenSize))
+                    if (Win32.GetTokenInformation(tokenHandle, Win32.TOKEN_INFORMATION_CLASS.TokenUser, tokenUser, tokenSize, ref tokenSize))
                     {
                         //Get the Logon username from the token userinformation
                         Win32.TOKEN_USER ttUser = (Win32.TOKEN_USER)Marshal.PtrToStructure(tokenUser, typeof(Win32.TOKEN_USER));
-                        string userSID = string.Empty;
-                        success = GetUsernameFromSid(ttUser.User.Sid, out userName, out userSID);
+                        string domainName = string.Empty;
+                        success = GetUsernameFromSid(ttUser.User.Sid, out userName, out domainName);
                     }
 
-                    Win32.CloseHandle(hluidTokenHandle);
+                    Win32.CloseHandle(tokenHandle);
                 }
             }
             catch (Exception)
@@ -492,12 +492,12 @@ namespace Utility
 
         }
 
-        private static bool GetUsernameFromSid(IntPtr pSid, out string userName, out string userSID)
+        private static bool GetUsernameFromSid(IntPtr pSid, out string userName, out string accountDomain)
         {
             StringBuilder name = new StringBuilder();
             StringBuilder domainName = new StringBuilder();
             userName = string.Empty;
-            userSID = string.Empty;
+            accountDomain = string.Empty;
             int cchName = 100, cchDomainName = 100, eUse = 0;
 
 
@@ -507,7 +507,7 @@ namespace Utility
             if (success == true)
             {
                 userName = name.ToString();
-                userSID = domainName.ToString();
+                accountDomain = domainName.ToString();
             }
 
             return success;
