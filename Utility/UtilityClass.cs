@@ -81,7 +81,7 @@ namespace Utility
         public static bool RenamePC(string deviceName, out uint returnVal)
         {
             bool renamed = false;
-            returnVal = Convert.ToUInt32(0);
+            returnVal = 0;
 
             try
             {
@@ -248,8 +248,7 @@ namespace Utility
 
         private static string[] GetProtectorIDs(ManagementObject queryObj)
         {
-            ManagementBaseObject methodParameters = null;
-            methodParameters = queryObj.GetMethodParameters("GetKeyProtectors");
+            ManagementBaseObject methodParameters = queryObj.GetMethodParameters("GetKeyProtectors");
             methodParameters["KeyProtectorType"] = (uint)0;
             return (string[])queryObj.InvokeMethod("GetKeyProtectors", methodParameters, null).Properties["VolumeKeyProtectorID"].Value;
         }
@@ -448,7 +447,7 @@ namespace Utility
                 {
                     foreach (ManagementObject mO in mPC.GetInstances())
                     {
-                        SMBIOSData = (string)mO["Version"].ToString();
+                        SMBIOSData = mO["Version"].ToString();
                     }
                 }
             }
@@ -689,8 +688,7 @@ namespace Utility
                 return;
 
             xmlData = xmlData.Substring(xmlData.IndexOf("<"));
-            Byte[] byteArray;
-            byteArray = Encoding.UTF8.GetBytes(xmlData);
+            Byte[] byteArray = Encoding.UTF8.GetBytes(xmlData);
             using (MemoryStream ms = new MemoryStream(byteArray))
             {
                 ms.Position = 0;
@@ -779,8 +777,7 @@ namespace Utility
             XmlReaderSettings xmlReaderSetting = new XmlReaderSettings();
             xmlReaderSetting.IgnoreWhitespace = true;
 
-            MemoryStream streamCleanUp = ms;
-            streamCleanUp.Position = 0;
+            ms.Position = 0;
             return XmlReader.Create(ms);
 
         }
@@ -959,7 +956,7 @@ namespace Utility
                 for (int i = 0; i < sessionCount; i++)
                 {
                     var sessionInfo = (Win32.WTS_SESSION_INFO)Marshal.PtrToStructure(
-                                (System.IntPtr)pSessionInfo + i * Marshal.SizeOf(typeof(Win32.WTS_SESSION_INFO)),
+                                pSessionInfo + i * Marshal.SizeOf(typeof(Win32.WTS_SESSION_INFO)),
                                 typeof(Win32.WTS_SESSION_INFO));
 
                     //Check if the session state is active and get the session ID

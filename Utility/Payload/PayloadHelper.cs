@@ -77,7 +77,6 @@ namespace Utility.Payload
                 xmlWriter.WriteEndElement();
                 xmlWriter.WriteEndDocument();
                 xmlWriter.Flush();
-                byteArray = new byte[memStream.Length];
                 byteArray = memStream.ToArray();
                 retXml = Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
                 memStream.Close();
@@ -114,8 +113,7 @@ namespace Utility.Payload
                 xmlWriter.WriteEndElement();
                 xmlWriter.WriteEndDocument();
                 xmlWriter.Flush();
-                byte[] byteArray = new byte[memStream.Length];
-                byteArray = memStream.ToArray();
+                byte[] byteArray = memStream.ToArray();
                 retXml = Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
                 memStream.Close();
                 memStream = null;
@@ -161,8 +159,7 @@ namespace Utility.Payload
                 xmlWriter.WriteEndElement();
                 xmlWriter.WriteEndDocument();
                 xmlWriter.Flush();
-                byte[] byteArray = new byte[memStream.Length];
-                byteArray = memStream.ToArray();
+                byte[] byteArray = memStream.ToArray();
                 retXml = Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
                 memStream.Close();
                 memStream = null;
@@ -422,8 +419,7 @@ namespace Utility.Payload
                 xmlWriter.WriteEndElement();
                 xmlWriter.WriteEndDocument();
                 xmlWriter.Flush();
-                byte[] byteArray = new byte[memStream.Length];
-                byteArray = memStream.ToArray();
+                byte[] byteArray = memStream.ToArray();
                 retXml = Encoding.UTF8.GetString(byteArray, 0, byteArray.Length);
                 memStream.Close();
                 memStream = null;
@@ -475,9 +471,7 @@ namespace Utility.Payload
             xmlWriter.WriteEndDocument();
             xmlWriter.Flush();
 
-            string retStr = null;
-
-            retStr = Convert.ToBase64String(memStream.ToArray());
+            string retStr = Convert.ToBase64String(memStream.ToArray());
             memStream.Close();
             memStream = null;
 
