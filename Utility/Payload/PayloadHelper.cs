@@ -189,17 +189,17 @@ namespace Utility.Payload
                 builder.AppendLine(PayloadKeyConstant.WifiprofileXmlNode);
                 builder.AppendLine(string.Format(PayloadKeyConstant.WifiprofilessidXmlNode, SecurityElement.Escape(wifiProfile.SSID)));
                 builder.AppendLine(PayloadKeyConstant.SsidConfigXmlNode);
-                builder.AppendLine(PayloadKeyConstant.SsidxmlnsXmlNode);
+                builder.AppendLine(PayloadKeyConstant.SsidXmlNode);
                 builder.AppendLine(string.Format(PayloadKeyConstant.WifiprofilessidXmlNode, SecurityElement.Escape(wifiProfile.SSID)));
                 builder.AppendLine(PayloadKeyConstant.SsidClosenodeXmlNode);
 
                 if (wifiProfile.HiddenNetwork)
                 {
-                    builder.AppendLine(PayloadKeyConstant.WifiprofilessidSelectedXmlNode);
+                    builder.AppendLine(PayloadKeyConstant.NonBroadcastXmlNode);
                 }
 
                 builder.AppendLine(PayloadKeyConstant.WifiprofilessidEndXmlNode);
-                builder.AppendLine(PayloadKeyConstant.ConnectionmodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.ConnectionTypeXmlNode);
 
                 if (wifiProfile.AutoConnect)
                 {
@@ -210,7 +210,7 @@ namespace Utility.Payload
                     builder.AppendLine(PayloadKeyConstant.ConnectionmodemanualXmlNode);
                 }
 
-                builder.AppendLine(PayloadKeyConstant.ConnectionmodeClosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.AutoSwitchXmlNode);
                 builder.AppendLine(PayloadKeyConstant.MSMXmlNode);
                 builder.AppendLine(PayloadKeyConstant.SecurityXmlNode);
 
@@ -219,26 +219,26 @@ namespace Utility.Payload
                     case WifiSecurityType.OPEN:
                         builder.AppendLine(PayloadKeyConstant.AuthEncryptXmlNode);
                         builder.AppendLine(PayloadKeyConstant.OpenSecurityXmlNode);
-                        builder.AppendLine(PayloadKeyConstant.Sharedkey_metadData);
-                        builder.AppendLine(PayloadKeyConstant.ClosenodeMSmXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.OneXDisabledXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.AuthEncryptClosenodeXmlNode);
                         break;
                     case WifiSecurityType.WEP:
                         builder.AppendLine(PayloadKeyConstant.AuthEncryptXmlNode);
                         builder.AppendLine(PayloadKeyConstant.WEPSecurityXMLNode);
-                        builder.AppendLine(PayloadKeyConstant.Sharedkey_metadData);
-                        builder.AppendLine(PayloadKeyConstant.ClosenodeMSmXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.OneXDisabledXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.AuthEncryptClosenodeXmlNode);
                         break;
                     case WifiSecurityType.WPA2:
                         builder.AppendLine(PayloadKeyConstant.WPA2AuthEncryptXmlNode);
                         builder.AppendLine(PayloadKeyConstant.WPA2SecurityXmlNode);
-                        builder.AppendLine(PayloadKeyConstant.Sharedkey_metadData);
-                        builder.AppendLine(PayloadKeyConstant.ClosenodeMSmXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.OneXDisabledXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.AuthEncryptClosenodeXmlNode);
                         break;
                     case WifiSecurityType.WPA2_ENTERPRISE:
                         builder.AppendLine(PayloadKeyConstant.WPA2ENTAuthEncryptXmlNode);
                         builder.AppendLine(PayloadKeyConstant.WPA2SecurityXmlNode);
-                        builder.AppendLine(PayloadKeyConstant.EAPMethodXMLNode);
-                        builder.AppendLine(PayloadKeyConstant.ClosenodeMSmXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.OneXEnabledXmlNode);
+                        builder.AppendLine(PayloadKeyConstant.AuthEncryptClosenodeXmlNode);
                         builder.AppendLine(GetWPA2SecurityXml());
                         break;
                 }
@@ -265,7 +265,7 @@ namespace Utility.Payload
                 }
                 
                 builder.AppendLine(PayloadKeyConstant.SecurityClosenodeXmlNode);
-                builder.AppendLine(PayloadKeyConstant.WifiprofileclosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.MSMClosenodeXmlNode);
                 builder.AppendLine(PayloadKeyConstant.WifiprofileendXmlNode);
             }
             catch (Exception ex)
@@ -286,48 +286,48 @@ namespace Utility.Payload
 
             try
             {
-                builder.AppendLine(PayloadKeyConstant.EAOtherMethodStateXmlNode);
-                builder.AppendLine(PayloadKeyConstant.OneXmlVersionXML);
-                builder.AppendLine(PayloadKeyConstant.EAPXmlNameSpaceXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPXmlNameSpaceV1XMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPHostMethodXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPPersonalConfigVresionXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPHostMethodTypeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPHostVendorIDXMLNode);
-                builder.AppendLine(PayloadKeyConstant.OneXAuthModeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.ExpensiveXMLNode);
+                builder.AppendLine(PayloadKeyConstant.PMKCacheModeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.PMKCacheTTLXmlNode);
+                builder.AppendLine(PayloadKeyConstant.PMKCacheSizeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.PreAuthModeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.OneXXmlNode);
+                builder.AppendLine(PayloadKeyConstant.EapCommonNameSpaceXmlNode);
+                builder.AppendLine(PayloadKeyConstant.CacheUserDataXmlNode);
+                builder.AppendLine(PayloadKeyConstant.HeldPeriodXmlNode);
+                builder.AppendLine(PayloadKeyConstant.AuthPeriodXmlNode);
+                builder.AppendLine(PayloadKeyConstant.StartPeriodXmlNode);
                 builder.AppendLine(PayloadKeyConstant.VendorTypeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.OneXEnforcedXMLNode);
-                builder.AppendLine(PayloadKeyConstant.OneXXmlNameSpaceXMLNode);
-                builder.AppendLine(PayloadKeyConstant.OneXXmlNameSpaceV1XMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPSourceTypeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPSourceXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPSourceNameSpaceXMLNode);
+                builder.AppendLine(PayloadKeyConstant.MaxStartXmlNode);
+                builder.AppendLine(PayloadKeyConstant.OneXCommentXmlNode);
+                builder.AppendLine(PayloadKeyConstant.AuthModeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.EapConfigXmlNode);
+                builder.AppendLine(PayloadKeyConstant.EapHostConfigXmlNode);
+                builder.AppendLine(PayloadKeyConstant.EapMethodXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPMethodTypeSrcXMLNode);
                 builder.AppendLine(PayloadKeyConstant.VendordIDSrcXMLNode);
                 builder.AppendLine(PayloadKeyConstant.VendorTypeSrcXMLNode);
                 builder.AppendLine(PayloadKeyConstant.AuthorIDSrcXMLNode);
-                builder.AppendLine(PayloadKeyConstant.OneXXmlNameSpaceXMLNode);
-                builder.AppendLine(PayloadKeyConstant.OneXConnModeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPConfigXMLNode);
+                builder.AppendLine(PayloadKeyConstant.OneXCommentXmlNode);
+                builder.AppendLine(PayloadKeyConstant.EapMethodClosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.ConfigXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigNameSpaceXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPBaseConnectionXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPTypeNameSpaceXMLNode);
+                builder.AppendLine(PayloadKeyConstant.MsPeapNameSpaceXmlNode);
+                builder.AppendLine(PayloadKeyConstant.MsChapV2NameSpaceXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPTypeConfigXMLNode);
                 builder.AppendLine(PayloadKeyConstant.ServerValidationXMLNode);
-                builder.AppendLine(PayloadKeyConstant.ServerNamesXMLNode);
-                builder.AppendLine(PayloadKeyConstant.TrustedRootCAXMLNode);
+                builder.AppendLine(PayloadKeyConstant.DisableUserPromptXmlNode);
+                builder.AppendLine(PayloadKeyConstant.ServerNamesXmlNode);
                 builder.AppendLine(PayloadKeyConstant.ServerValidationCloseNodeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.FastReconnectXMLNode);
                 builder.AppendLine(PayloadKeyConstant.InnerEapOptionalXMLNode);
                 builder.AppendLine(PayloadKeyConstant.InnerEapXMLNode);
                 builder.AppendLine(PayloadKeyConstant.InnerEapNameSpaceXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPBaseConnectionXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPTypeNameSpaceXMLNode);
+                builder.AppendLine(PayloadKeyConstant.MsPeapNameSpaceXmlNode);
+                builder.AppendLine(PayloadKeyConstant.MsChapV2NameSpaceXmlNode);
                 builder.AppendLine(PayloadKeyConstant.MsChapV2XMLNode);
                 builder.AppendLine(PayloadKeyConstant.WinLogonCredentialsXMLNode);
                 builder.AppendLine(PayloadKeyConstant.InnerEapCloseNodeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPSourceCloseNodeXMLNode);
+                builder.AppendLine(PayloadKeyConstant.OneXClosenodeXmlNode);
 
             }
             catch (Exception ex)
@@ -352,10 +352,10 @@ namespace Utility.Payload
             try
             {
                 builder.AppendLine(PayloadKeyConstant.HeaderXmlNode);
-                builder.AppendLine(PayloadKeyConstant.EAPMethodConfigXmlNode);
-                builder.AppendLine(PayloadKeyConstant.EAPxmlnsVersionXMLNode);
+                builder.AppendLine(PayloadKeyConstant.EapHostUserCredentialsXmlNode);
+                builder.AppendLine(PayloadKeyConstant.BaseEapMethodNameSpaceXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPMethodPersonalConfigXmlNode);
-                builder.AppendLine(PayloadKeyConstant.EAPPersonalConfigVresionXMLNode);
+                builder.AppendLine(PayloadKeyConstant.EapCommonNameSpaceXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPMethodTypeXMLNode);
                 builder.AppendLine(PayloadKeyConstant.VendordIDXMLNode);
                 builder.AppendLine(PayloadKeyConstant.VendorTypeXMLNode);
@@ -364,20 +364,20 @@ namespace Utility.Payload
                 builder.AppendLine(PayloadKeyConstant.EAPUserInformationXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPUserInformationVersionXMLNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigUserEapMethodXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPConfigMethodTypeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPConfigUserInfoNodeXMLNode);
+                builder.AppendLine(PayloadKeyConstant.BaseEapXmlNode);
+                builder.AppendLine(PayloadKeyConstant.PeapTypeXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigUserPropertiesXMLNode);
-                builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigUserNameAttrXMLNode, SecurityElement.Escape(profileName)));
-                builder.AppendLine(PayloadKeyConstant.EAPConfigMethodTypeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPConfigUserInnerConfigXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPConfigPasswordAttrXMLNode);
+                builder.AppendLine(string.Format(PayloadKeyConstant.RoutingIdentityXmlNode, SecurityElement.Escape(profileName)));
+                builder.AppendLine(PayloadKeyConstant.BaseEapXmlNode);
+                builder.AppendLine(PayloadKeyConstant.MsChapV2TypeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.MsChapV2EapTypeXmlNode);
                 builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigEmbeddedUserNameAttrXMLNode, SecurityElement.Escape(userName)));
                 builder.AppendLine(string.Format(PayloadKeyConstant.EAPConfigEmbeddedPasswordAttrXMLNode, SecurityElement.Escape(password)));
-                builder.AppendLine(PayloadKeyConstant.EAPConfigEmbeddedUsernodeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPconfigAuthididNodeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPconfigAuthorIDXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPconfigAuthididNodeXMLNode);
-                builder.AppendLine(PayloadKeyConstant.EAPconfigAuthididEndNodeXMLNode);
+                builder.AppendLine(PayloadKeyConstant.MsChapV2EapTypeClosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.BaseEapClosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.MsPeapEapTypeClosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.BaseEapClosenodeXmlNode);
+                builder.AppendLine(PayloadKeyConstant.CredentialsClosenodeXmlNode);
                 builder.AppendLine(PayloadKeyConstant.EAPConfigEndNodeXMLNode);
 
             }
