@@ -501,7 +501,7 @@ namespace Utility
 
 
 
-            bool success = Win32.LookupAccountSId(null, pSid, name, ref cchName, domainName,
+            bool success = Win32.LookupAccountSid(null, pSid, name, ref cchName, domainName,
                                         ref cchDomainName, ref eUse);
             if (success == true)
             {
@@ -978,7 +978,7 @@ namespace Utility
 
             // Create a rule for whitelist domain as it whitelists only if there is a specific allow rule and block takes precedence over allow.
             AddOrRemoveFirewallRule(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
-                Constants.RestrictWebRuleDescription, Constants.KEDomainList, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
+                Constants.RestrictWebRuleDescription, Constants.AllFirewallInterfaces, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
 
             ToggleFirewallRule(false, Constants.MobileRuleName);
         }
@@ -993,7 +993,7 @@ namespace Utility
             }
               
             AddOrRemoveFirewallRule(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_BLOCK,
-                Constants.BlacklistRuleDescription, Constants.KEDomainList, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
+                Constants.BlacklistRuleDescription, Constants.AllFirewallInterfaces, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
 
             ToggleFirewallRule(true, Constants.MobileRuleName);
             

@@ -13,7 +13,7 @@ namespace Utility.Common
         public const string FirewallProgIdPolicy = "HNetCfg.FwPolicy2";
         public const string FirewallProgIdRule = "HNetCfg.FWRule";
         public const string FirewallInterfaceName = "Lan,Wireless";
-        public const string KEDomainList = "All";
+        public const string AllFirewallInterfaces = "All";
         public const string WhitelistRuleName = "KEOS Domain Rule";
         public const string InterfaceRuleName = "KEOS Interface Rule";
         public const string MobileRuleName = "KEOS Mobile";

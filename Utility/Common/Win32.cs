@@ -98,7 +98,7 @@ namespace Utility.Common
             IntPtr TokenInformation, int TokenInformationLength, ref int ReturnLength);
 
         [DllImport("advapi32.dll", EntryPoint = "LookupAccountSid", CharSet = CharSet.Auto, SetLastError = true)]
-        public static extern bool LookupAccountSId(string lpSystemName, IntPtr Sid, StringBuilder lpName, ref int cchName,
+        public static extern bool LookupAccountSid(string lpSystemName, IntPtr Sid, StringBuilder lpName, ref int cchName,
             StringBuilder ReferencedDomainName, ref int cchReferencedDomainName, ref int peUse);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]

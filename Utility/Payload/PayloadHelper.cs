@@ -455,7 +455,7 @@ namespace Utility.Payload
         /// <returns>message content</returns>
         private static string GetMessageContent(string title, string text, string deviceName)
         {
-            DateTime pinGenerateStartTime = DateTime.UtcNow;
+            DateTime timeStamp = DateTime.UtcNow;
 
             // Get XML Writer with the memory stream object.
             XmlWriter xmlWriter = GetXmlWriter(out MemoryStream memStream);
@@ -464,7 +464,7 @@ namespace Utility.Payload
             xmlWriter.WriteStartElement(PayloadKeys.MessageElement_Support);
             WriteElementString(xmlWriter, PayloadKeys.MessageHeaderNode, title);
             WriteElementString(xmlWriter, PayloadKeys.MessageTextNode, text);
-            WriteElementString(xmlWriter, PayloadKeys.MessageTimeStamp, pinGenerateStartTime.ToString());
+            WriteElementString(xmlWriter, PayloadKeys.MessageTimeStamp, timeStamp.ToString());
             WriteElementString(xmlWriter, PayloadKeys.MessageTypeOwnerName, deviceName);
 
             xmlWriter.WriteEndElement();
