@@ -81,7 +81,7 @@ namespace Utility
         public static bool RenamePC(string deviceName, out uint returnVal)
         {
             bool renamed = false;
-            returnVal = Convert.ToUInt32(0);
+            returnVal = 0;
 
             try
             {
@@ -248,15 +248,14 @@ namespace Utility
 
         private static string[] GetProtectorIDs(ManagementObject queryObj)
         {
-            ManagementBaseObject methodParameters = null;
-            methodParameters = queryObj.GetMethodParameters("GetKeyProtectors");
+            ManagementBaseObject methodParameters = queryObj.GetMethodParameters("GetKeyProtectors");
             methodParameters["KeyProtectorType"] = (uint)0;
             return (string[])queryObj.InvokeMethod("GetKeyProtectors", methodParameters, null).Properties["VolumeKeyProtectorID"].Value;
         }
 
         public static int GetWin10Version()
         { 
-            int minorVersionNumber = -1;
+            int majorVersion = -1;
 
             try
             {
@@ -266,7 +265,7 @@ namespace Utility
                     {
                         object majorVersionNumber = key.GetValue("CurrentMajorVersionNumber");
                         if (majorVersionNumber != null)
-                            int.TryParse(majorVersionNumber.ToString(), out minorVersionNumber);
+                            int.TryParse(majorVersionNumber.ToString(), out majorVersion);
                     }
                 }
             }
@@ -275,7 +274,7 @@ namespace Utility
                 Logger.LogException(exc);
             }
 
-            return minorVersionNumber;
+            return majorVersion;
         }
 
         /// <summary>
@@ -375,7 +374,7 @@ namespace Utility
             return is45Installed;
         }
 
-        public static bool GetProcessUsername(IntPtr processToken, out string userName)
+        public static bool GetProcessUsername(IntPtr processHandle, out string userName)
         {
             bool success = false;
             IntPtr tokenUser = Marshal.AllocHGlobal(256);
@@ -383,22 +382,22 @@ namespace Utility
 
             try
             {
-                IntPtr hluidTokenHandle = IntPtr.Zero;
+                IntPtr tokenHandle = IntPtr.Zero;
                 int tokenSize = 256;
 
                 //Get the main token
-                if (Win32.OpenProcessToken(processToken, (uint)TokenAccessFlag.Query, ref hluidTokenHandle))
+                if (Win32.OpenProcessToken(processHandle, (uint)TokenAccessFlag.Query, ref tokenHandle))
                 {
                     //Get the token userinformation
-                    if (Win32.GetTokenInformation(hluidTokenHandle, Win32.TOKEN_INFORMATION_CLASS.TokenUser, tokenUser, tokenSize, ref tokenSize))
+                    if (Win32.GetTokenInformation(tokenHandle, Win32.TOKEN_INFORMATION_CLASS.TokenUser, tokenUser, tokenSize, ref tokenSize))
                     {
                         //Get the Logon username from the token userinformation
                         Win32.TOKEN_USER ttUser = (Win32.TOKEN_USER)Marshal.PtrToStructure(tokenUser, typeof(Win32.TOKEN_USER));
-                        string userSID = string.Empty;
-                        success = GetUsernameFromSid(ttUser.User.Sid, out userName, out userSID);
+                        string domainName = string.Empty;
+                        success = GetUsernameFromSid(ttUser.User.Sid, out userName, out domainName);
                     }
 
-                    Win32.CloseHandle(hluidTokenHandle);
+                    Win32.CloseHandle(tokenHandle);
                 }
             }
             catch (Exception)
@@ -448,7 +447,7 @@ namespace Utility
                 {
                     foreach (ManagementObject mO in mPC.GetInstances())
                     {
-                        SMBIOSData = (string)mO["Version"].ToString();
+                        SMBIOSData = mO["Version"].ToString();
                     }
                 }
             }
@@ -492,22 +491,22 @@ namespace Utility
 
         }
 
-        private static bool GetUsernameFromSid(IntPtr pSid, out string userName, out string userSID)
+        private static bool GetUsernameFromSid(IntPtr pSid, out string userName, out string accountDomain)
         {
             StringBuilder name = new StringBuilder();
             StringBuilder domainName = new StringBuilder();
             userName = string.Empty;
-            userSID = string.Empty;
+            accountDomain = string.Empty;
             int cchName = 100, cchDomainName = 100, eUse = 0;
 
 
 
-            bool success = Win32.LookupAccountSId(null, pSid, name, ref cchName, domainName,
+            bool success = Win32.LookupAccountSid(null, pSid, name, ref cchName, domainName,
                                         ref cchDomainName, ref eUse);
             if (success == true)
             {
                 userName = name.ToString();
-                userSID = domainName.ToString();
+                accountDomain = domainName.ToString();
             }
 
             return success;
@@ -689,8 +688,7 @@ namespace Utility
                 return;
 
             xmlData = xmlData.Substring(xmlData.IndexOf("<"));
-            Byte[] byteArray;
-            byteArray = Encoding.UTF8.GetBytes(xmlData);
+            Byte[] byteArray = Encoding.UTF8.GetBytes(xmlData);
             using (MemoryStream ms = new MemoryStream(byteArray))
             {
                 ms.Position = 0;
@@ -779,22 +777,21 @@ namespace Utility
             XmlReaderSettings xmlReaderSetting = new XmlReaderSettings();
             xmlReaderSetting.IgnoreWhitespace = true;
 
-            MemoryStream streamCleanUp = ms;
-            streamCleanUp.Position = 0;
+            ms.Position = 0;
             return XmlReader.Create(ms);
 
         }
 
         public static void BlockMobileData()
         {
-            BlacklistDomains();
+            BlockDefaultOutboundTraffic();
             ToggleInterfaceRule(true);
             ToggleFirewallRule(false, Constants.MobileRuleName);
         }
 
         public static void UnblockMobileData()
         {
-            WhitelistDomains();
+            AllowDefaultOutboundTraffic();
             ToggleInterfaceRule(false);
             ToggleFirewallRule(true, Constants.MobileRuleName);
         }
@@ -831,7 +828,7 @@ namespace Utility
                             //so block the default outbound traffic.
                             if (enable && (outboundRule.Action == NET_FW_ACTION_.NET_FW_ACTION_ALLOW))
                             {
-                                BlacklistDomains();
+                                BlockDefaultOutboundTraffic();
                             }
                         }
                     }
@@ -847,7 +844,7 @@ namespace Utility
 
         private static void ToggleInterfaceRule(bool addRule)
         {
-            ToggleAllActive(addRule, Constants.InterfaceRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
+            AddOrRemoveFirewallRule(addRule, Constants.InterfaceRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
                 Constants.MobileRuleDescription, Constants.FirewallInterfaceName, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, null);
         }
 
@@ -959,7 +956,7 @@ namespace Utility
                 for (int i = 0; i < sessionCount; i++)
                 {
                     var sessionInfo = (Win32.WTS_SESSION_INFO)Marshal.PtrToStructure(
-                                (System.IntPtr)pSessionInfo + i * Marshal.SizeOf(typeof(Win32.WTS_SESSION_INFO)),
+                                pSessionInfo + i * Marshal.SizeOf(typeof(Win32.WTS_SESSION_INFO)),
                                 typeof(Win32.WTS_SESSION_INFO));
 
                     //Check if the session state is active and get the session ID
@@ -977,11 +974,11 @@ namespace Utility
         public static void WhitelistDomains(string IpAddresses)
         {
             // Block all outbound traffic so that only the whitelisted domains are allowed
-            BlacklistDomains();
+            BlockDefaultOutboundTraffic();
 
             // Create a rule for whitelist domain as it whitelists only if there is a specific allow rule and block takes precedence over allow.
-            ToggleAllActive(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
-                Constants.RestrictWebRuleDescription, Constants.KEDomainList, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
+            AddOrRemoveFirewallRule(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_ALLOW,
+                Constants.RestrictWebRuleDescription, Constants.AllFirewallInterfaces, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
 
             ToggleFirewallRule(false, Constants.MobileRuleName);
         }
@@ -992,17 +989,17 @@ namespace Utility
             // the domains mentioned in the block rule will be blocked
             if (!IsAllTrafficBlocked())
             {
-                WhitelistDomains();
+                AllowDefaultOutboundTraffic();
             }
               
-            ToggleAllActive(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_BLOCK,
-                Constants.BlacklistRuleDescription, Constants.KEDomainList, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
+            AddOrRemoveFirewallRule(true, Constants.WhitelistRuleName, NET_FW_ACTION_.NET_FW_ACTION_BLOCK,
+                Constants.BlacklistRuleDescription, Constants.AllFirewallInterfaces, NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_OUT, IpAddresses);
 
             ToggleFirewallRule(true, Constants.MobileRuleName);
             
         }
 
-        private static void WhitelistDomains()
+        private static void AllowDefaultOutboundTraffic()
         {
             INetFwPolicy2 firewallPolicy = GetFirewallPolicyInstance();
             if (firewallPolicy != null)
@@ -1013,7 +1010,7 @@ namespace Utility
             }
         }
 
-        private static void BlacklistDomains()
+        private static void BlockDefaultOutboundTraffic()
         {
             INetFwPolicy2 firewallPolicy = GetFirewallPolicyInstance();
             if (firewallPolicy != null)
@@ -1029,12 +1026,12 @@ namespace Utility
             RemoveFirewallRule(Constants.WhitelistRuleName);
             if (!IsAllTrafficBlocked())
             {
-                WhitelistDomains();
+                AllowDefaultOutboundTraffic();
             }
             ToggleFirewallRule(true, Constants.MobileRuleName);
         }
 
-        private static void ToggleAllActive(bool addRule, string ruleName, NET_FW_ACTION_ action, string description,
+        private static void AddOrRemoveFirewallRule(bool addRule, string ruleName, NET_FW_ACTION_ action, string description,
             string interfaceTypes, NET_FW_RULE_DIRECTION_ direction, string remoteAddresses)
         {
             try
