@@ -10,7 +10,7 @@ using System.Windows.Input;
 namespace App.Controls
 {
     /// <summary>
-    /// Interaction logic for CustomDialog2.xaml
+    /// Interaction logic for MessageDialog.xaml
     /// </summary>
     public sealed partial class MessageDialog : Window
     {
