@@ -28,9 +28,9 @@ namespace FileStore
         public const string GZIP = "gzip";
 
         // Log lines and outcomes handed to the callback
-        public const string TRACENAMEUNMsgReqNull = "Request packet is empty";
-        public const string TRACENAMEUNMsgReqUnSet = "Server path is not set";
-        public static readonly string TRACENAMEUNMsgReqError = StringTable.Get(465518738);
+        public const string REQUESTEMPTYMSG = "Request packet is empty";
+        public const string SERVERPATHUNSETMSG = "Server path is not set";
+        public static readonly string REQUESTERRORMSG = StringTable.Get(465518738);
         public const string SAVESUCCESS = "SAVESUCCESS";
 
         public static readonly string FSPOLICYJSONFILE = StringTable.bp(465519377);

@@ -1,11 +1,11 @@
 /*
  * Posts an XML packet to the configured server asynchronously and reports every outcome as a
  * message through one callback. Upload builds the HttpWebRequest from the protocol, the server
- * path and the API name, and stores the packet on a DownloadSession. It then starts
+ * path and the API name, and stores the packet on a RequestSession. It then starts
  * BeginGetRequestStream. OnRequestStreamReady writes the body, gzip-compressed when the
  * Content-Encoding header was set, and starts BeginGetResponse. OnResponseReady decompresses the
  * reply if needed, buffers it in memory and hands it to ProcessResponse, which dispatches on the
- * IS_RESULT value. Every result, success or failure, ends in LogHttpReqRes, which invokes the
+ * IS_RESULT value. Every result, success or failure, ends in ReportOutcome, which invokes the
  * callback of its own Upload call, carried on the session.
  */
 using System;
@@ -35,9 +35,9 @@ public sealed class SyncUploader
     /// Sends uncompressed to a fixed API name taken from StringTable and discards the returned
     /// session.
     /// </summary>
-    internal static void Upload(string commPacket, Action<string> sucAction)
+    internal static void Upload(string commPacket, Action<string> callback)
     {
-        Upload(commPacket, StringTable.bp(465519775), false, sucAction);
+        Upload(commPacket, StringTable.bp(465519775), false, callback);
     }
 
     /// <summary>
@@ -45,29 +45,29 @@ public sealed class SyncUploader
     /// callback then receives the request-error message; a non-null session only means sending has
     /// started, and the result arrives later through the callback.
     /// </summary>
-    internal static DownloadSession Upload(string commPacket, string serAPI, bool compress, Action<string> sucAction)
+    internal static RequestSession Upload(string commPacket, string apiName, bool compress, Action<string> callback)
     {
         if (string.IsNullOrWhiteSpace(commPacket))
         {
-            SharingPolicyHelper.LogInfo(TRACENAMEUNMsgReqNull);
-            LogHttpReqRes(sucAction, TRACENAMEUNMsgReqError);
+            SharingPolicyHelper.LogInfo(REQUESTEMPTYMSG);
+            ReportOutcome(callback, REQUESTERRORMSG);
             return null;
         }
 
-        DownloadSession reqData = null;
+        RequestSession reqData = null;
 
         if (string.IsNullOrWhiteSpace(serverPath))
         {
-            SharingPolicyHelper.LogInfo(TRACENAMEUNMsgReqUnSet);
-            LogHttpReqRes(sucAction, TRACENAMEUNMsgReqError);
+            SharingPolicyHelper.LogInfo(SERVERPATHUNSETMSG);
+            ReportOutcome(callback, REQUESTERRORMSG);
             return null;
         }
 
         try
         {
             lastRequestTime = DateTime.Now;
-            reqData = new DownloadSession();
-            reqData.Callback = sucAction;
+            reqData = new RequestSession();
+            reqData.Callback = callback;
 
             if (serverPath.EndsWith(DELIMITERSLASH) == false)
             {
@@ -76,7 +76,7 @@ public sealed class SyncUploader
 
             // UriKind.Absolute makes a malformed combination throw here, and the catch below
             // reports it.
-            reqData.Request = (HttpWebRequest)WebRequest.Create(new Uri($"{GetBaseUrl()}{serverPath}{serAPI}", UriKind.Absolute));
+            reqData.Request = (HttpWebRequest)WebRequest.Create(new Uri($"{GetBaseUrl()}{serverPath}{apiName}", UriKind.Absolute));
 
             reqData.Request.AllowWriteStreamBuffering = true;
             reqData.Request.Timeout = -1;             
@@ -108,7 +108,7 @@ public sealed class SyncUploader
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(sucAction, TRACENAMEUNMsgReqError);
+            ReportOutcome(callback, REQUESTERRORMSG);
 
             return null;
         }
@@ -118,7 +118,7 @@ public sealed class SyncUploader
 
     static void OnRequestStreamReady(IAsyncResult asyncResult)
     {
-        DownloadSession reqData = asyncResult.AsyncState as DownloadSession;
+        RequestSession reqData = asyncResult.AsyncState as RequestSession;
         try
         {
             Stream inputStream = reqData.Request.EndGetRequestStream(asyncResult);
@@ -159,7 +159,7 @@ public sealed class SyncUploader
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
+            ReportOutcome(reqData.Callback, REQUESTERRORMSG);
 
             return;
         }
@@ -168,7 +168,7 @@ public sealed class SyncUploader
     static void OnResponseReady(IAsyncResult asyncResult)
     {
         MemoryStream memStm = null;
-        DownloadSession reqData = asyncResult.AsyncState as DownloadSession;
+        RequestSession reqData = asyncResult.AsyncState as RequestSession;
         HttpWebResponse httpResponse = null;
 
         try
@@ -206,7 +206,7 @@ public sealed class SyncUploader
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
+            ReportOutcome(reqData.Callback, REQUESTERRORMSG);
 
             return;
         }
@@ -266,7 +266,7 @@ public sealed class SyncUploader
     /// An empty parse, an IS_RESULT value matching none of the three branches and a failure are
     /// reported to the callback as the request error.
     /// </summary>
-    public static void ProcessResponse(MemoryStream memStm, DownloadSession reqData)
+    public static void ProcessResponse(MemoryStream memStm, RequestSession reqData)
     {
         try
         {
@@ -275,37 +275,37 @@ public sealed class SyncUploader
 
             if (xnReqRes.Count <= 0)
             {
-                LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
+                ReportOutcome(reqData.Callback, REQUESTERRORMSG);
                 return;
             }
 
-            string xMIsResult = SharingPolicyHelper.GetXmlValue(xnReqRes, "IS_RESULT", 0);
-            if (xMIsResult == null)
+            string result = SharingPolicyHelper.GetXmlValue(xnReqRes, "IS_RESULT", 0);
+            if (result == null)
             {
-                xMIsResult = SharingPolicyHelper.GetXmlValue(xnReqRes, "IS_RESULT", 0);
+                result = SharingPolicyHelper.GetXmlValue(xnReqRes, "IS_RESULT", 0);
             }
 
-            if (xMIsResult == OBJNULL)
+            if (result == OBJNULL)
             {
                 ReportSaveResult(xnReqRes, reqData.Callback);
             }
-            else if (xMIsResult == 條案共有資訊鎖有人正使用YN)
+            else if (result == 條案共有資訊鎖有人正使用YN)
             {
                 ReportFolderPolicy(xnReqRes, reqData.Callback);
             }
-            else if (xMIsResult == SYSISLOCKARRAYBYONEHOWHOPROGYN)
+            else if (result == SYSISLOCKARRAYBYONEHOWHOPROGYN)
             {
                 ProcFolderPolicyData(xnReqRes, reqData.Callback);
             }
             else
             {
-                LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
+                ReportOutcome(reqData.Callback, REQUESTERRORMSG);
             }
         }
         catch (Exception ex)
         {
             SharingPolicyHelper.LogError(ex);
-            LogHttpReqRes(reqData.Callback, TRACENAMEUNMsgReqError);
+            ReportOutcome(reqData.Callback, REQUESTERRORMSG);
         }
     }
 
@@ -314,12 +314,12 @@ public sealed class SyncUploader
     /// </summary>
     static void ReportSaveResult(Dictionary<string, List<string>> xnReqRes, Action<string> ackAction)
     {
-        LogHttpReqRes(ackAction, SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
+        ReportOutcome(ackAction, SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
     }
 
     static void ReportFolderPolicy(Dictionary<string, List<string>> xnReqRes, Action<string> ackAction)
     {
-        LogHttpReqRes(ackAction, SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
+        ReportOutcome(ackAction, SharingPolicyHelper.GetXmlValue(xnReqRes, "ERR_MSG", 0));
     }
 
     /// <summary>
@@ -353,7 +353,7 @@ public sealed class SyncUploader
                         SharingPolicyHelper.MergePolicies(ref subJsonArray, subSubJsonArray);   //將條案傳管政策更新
                         SharingPolicyHelper.WriteTextFile(SharingPolicyHelper.SerializePolicies(subJsonArray), Path.Combine(AppPaths.DataFolder, FSPOLICYJSONFILE));
 
-                        LogHttpReqRes(ackAction, SAVESUCCESS);
+                        ReportOutcome(ackAction, SAVESUCCESS);
                         return;
                     }
                 }
@@ -364,17 +364,17 @@ public sealed class SyncUploader
             SharingPolicyHelper.LogError(ex);
         }
 
-        LogHttpReqRes(ackAction, TRACENAMEUNMsgReqError);  //wrong return data logging
+        ReportOutcome(ackAction, REQUESTERRORMSG);  //wrong return data logging
     }
 
     /// <summary>
     /// Every outcome path ends here; when no callback is set, the message is dropped.
     /// </summary>
-    static void LogHttpReqRes(Action<string> ackAction, string logMsg)
+    static void ReportOutcome(Action<string> ackAction, string outcome)
     {
         if (ackAction != null)
         {
-            ackAction(logMsg);
+            ackAction(outcome);
         }
     }
 }

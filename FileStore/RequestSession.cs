@@ -5,7 +5,7 @@
 using System;
 using System.Net;
 
-public sealed class DownloadSession
+public sealed class RequestSession
 {
     public HttpWebRequest Request;
     public string Content;
