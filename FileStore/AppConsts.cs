@@ -2,7 +2,7 @@
  * Constants of the request packets (XmlRequestBuilder) and of the HTTP exchange (SyncUploader),
  * both of which read them through "using static". Tokens of the server protocol carry their own
  * names as values. The request-error message is the table string that MainWindow's sync callback
- * answers with a popup, and the policy file is the one SharingPolicyHelper.GetSettingsPath names.
+ * answers with a popup, and the policy file is the one SharingPolicyHelper.GetPoliciesPath names.
  */
 namespace FileStore
 {

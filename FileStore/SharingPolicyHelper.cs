@@ -1,6 +1,6 @@
 /*
  * Keeps a tree of FileSharingPolicyModel entries whose folders hold their children in
- * subItemsJsonArray. LoadPolicies takes JSON from the caller or the settings file, parses it and
+ * subItemsJsonArray. LoadPolicies takes JSON from the caller or the policy file, parses it and
  * appends default customer and device folders when they are missing; MergePolicies folds a server
  * list into the top level, and IndexPolicies flattens the tree into the shared PoliciesByGuid map.
  * The default folders are recognised only by Base64 tokens built from MainWindow.DeviceSettings,
@@ -54,8 +54,8 @@ public sealed class SharingPolicyHelper
                 // Only top-level entries are searched; the one whose GUID equals the device token
                 // gets the fixed display name that AddDefaultRootMachineNameItem also uses,
                 // whatever name the server sent.
-                string GUID = SharingPolicyHelper.BuildAuthToken();
-                FileSharingPolicyModel model = (from subModel in coll where subModel.GUID == GUID select subModel).FirstOrDefault();
+                string deviceGuid = SharingPolicyHelper.BuildDeviceToken();
+                FileSharingPolicyModel model = (from subModel in coll where subModel.GUID == deviceGuid select subModel).FirstOrDefault();
                 if (model != null)
                 {
                     model.fileName = StringTable.bp(465519135);
@@ -122,11 +122,11 @@ public sealed class SharingPolicyHelper
         FileSharingPolicyModel mainModel = new FileSharingPolicyModel();
         //1. if inputJsonArray is empty trying to restore from physical file
         string jsonToPopulate = inputJsonArray;
-        // JSON passed in by the caller takes precedence; the settings file is read only when that
+        // JSON passed in by the caller takes precedence; the policy file is read only when that
         // is blank, and a missing or blank file leaves an empty child list.
         if (string.IsNullOrWhiteSpace(jsonToPopulate))
         {
-            string metaFileFullPath = GetSettingsPath();
+            string metaFileFullPath = GetPoliciesPath();
             if (File.Exists(metaFileFullPath))
             {
                 jsonToPopulate = File.ReadAllText(metaFileFullPath);
@@ -151,22 +151,22 @@ public sealed class SharingPolicyHelper
             // Only top-level entries are checked, against tokens rebuilt from the current device
             // settings; if the customer or device-user ID changed, a new default folder is added
             // beside the old one.
-            FileSharingPolicyModel item = (from level1 in mainModel.subItemsJsonArray
+            FileSharingPolicyModel customerItem = (from level1 in mainModel.subItemsJsonArray
                                            where level1.GUID == BuildCustomerToken()
                                            select level1).FirstOrDefault();
 
             //add maching name if not already added
-            FileSharingPolicyModel item1 = (from level1 in mainModel.subItemsJsonArray
-                                            where level1.GUID == BuildAuthToken()
+            FileSharingPolicyModel deviceItem = (from level1 in mainModel.subItemsJsonArray
+                                            where level1.GUID == BuildDeviceToken()
                                             select level1).FirstOrDefault();
 
             // collection is the same object as mainModel.subItemsJsonArray, so the Add inside
             // these helpers lands in the returned tree; the customer folder is appended before the
             // device folder.
-            if (item == null)
+            if (customerItem == null)
                 AddDefaultRootCustomerItem(ref collection);
 
-            if (item1 == null)
+            if (deviceItem == null)
                 AddDefaultRootMachineNameItem(ref collection);
         }
 
@@ -192,16 +192,16 @@ public sealed class SharingPolicyHelper
         return results;
     }
 
-    internal static void WriteTextFile(string dataJsonMetadata, string JSON_META_DATA_FILE)
+    internal static void WriteTextFile(string content, string path)
     {
 
         try
         {
             // Blank or null content is not written, so an existing file is kept rather than
             // truncated; IO errors are logged and swallowed.
-            if (!String.IsNullOrWhiteSpace(dataJsonMetadata))
+            if (!String.IsNullOrWhiteSpace(content))
             {
-                File.WriteAllText(JSON_META_DATA_FILE, dataJsonMetadata);
+                File.WriteAllText(path, content);
             }
         }
         catch (Exception ex)
@@ -211,12 +211,12 @@ public sealed class SharingPolicyHelper
     }
 
     /// <summary>
-    /// Flattens XML into rssHash keyed by the names of the open elements joined with no separator;
+    /// Flattens XML into values keyed by the names of the open elements joined with no separator;
     /// each key holds one entry per occurrence in document order, the text or null. Example:
     /// &lt;a&gt;&lt;b&gt;x&lt;/b&gt;&lt;b/&gt;&lt;/a&gt; gives key "ab" with ["x", null] and no key
     /// "a", because the text under b cleared the empty flag before &lt;/a&gt;.
     /// </summary>
-    public static void ParseXmlValues(Dictionary<string, List<string>> rssHash,MemoryStream stream)
+    public static void ParseXmlValues(Dictionary<string, List<string>> values,MemoryStream stream)
     {
         try
         {
@@ -232,7 +232,7 @@ public sealed class SharingPolicyHelper
                 XmlReader reader = XmlReader.Create(stream);
 
                 string fullName=string.Empty;
-                string PathFileName = string.Empty;
+                string elementName = string.Empty;
                 bool nodeEmpty = false;
                 // Stack of the name lengths of the open elements; an end tag cuts the last length
                 // off fullName, restoring the parent's key.
@@ -246,12 +246,12 @@ public sealed class SharingPolicyHelper
 
                         // A self-closing element records null under the parent path plus its name
                         // and is not pushed, since no end tag follows it.
-                        PathFileName = reader.Name;
-                        if (!rssHash.ContainsKey(fullName + PathFileName))
+                        elementName = reader.Name;
+                        if (!values.ContainsKey(fullName + elementName))
                         {
-                            rssHash[fullName + PathFileName]=new List<string>();
+                            values[fullName + elementName]=new List<string>();
                         }
-                        rssHash[fullName + PathFileName].Add(null);
+                        values[fullName + elementName].Add(null);
                     }
                     else
                     {
@@ -261,9 +261,9 @@ public sealed class SharingPolicyHelper
                             // The element is assumed to have no text until a Text or CDATA node
                             // clears this flag; its end tag then records null.
                             nodeEmpty = true;
-                            PathFileName = reader.Name;
-                            fullName += PathFileName;
-                            lengthElement.Add(PathFileName.Length);
+                            elementName = reader.Name;
+                            fullName += elementName;
+                            lengthElement.Add(elementName.Length);
                         }
                         if (reader.NodeType == XmlNodeType.Text)
                         {
@@ -273,31 +273,31 @@ public sealed class SharingPolicyHelper
                             // element; turning these checks into else-ifs would leave the stack
                             // unbalanced.
                             string value = reader.ReadContentAsString();
-                            if (!rssHash.ContainsKey(fullName))
+                            if (!values.ContainsKey(fullName))
                             {
-                                rssHash[fullName]=new List<string>();
+                                values[fullName]=new List<string>();
                             }
-                                rssHash[fullName].Add(value);
+                                values[fullName].Add(value);
                         }
                         if (reader.NodeType == XmlNodeType.CDATA)
                         {
                             nodeEmpty = false;
                             string value = reader.ReadContentAsString();
-                            if (!rssHash.ContainsKey(fullName))
+                            if (!values.ContainsKey(fullName))
                             {
-                                rssHash[fullName]=new List<string>();
+                                values[fullName]=new List<string>();
                             }
-                            rssHash[fullName].Add(value);
+                            values[fullName].Add(value);
                         }
                         if (reader.NodeType == XmlNodeType.EndElement)
                         {
                             if (nodeEmpty)
                             {
-                                if (!rssHash.ContainsKey(fullName))
+                                if (!values.ContainsKey(fullName))
                                 {
-                                    rssHash[fullName]=new List<string>();
+                                    values[fullName]=new List<string>();
                                 }
-                                rssHash[fullName].Add(null);
+                                values[fullName].Add(null);
                             }
 
                             // Example: fullName "ab" with lengths [1, 1] becomes "a" with [1].
@@ -315,22 +315,22 @@ public sealed class SharingPolicyHelper
         {
             // A reply that does not parse gives no values, not the part read before the error.
             LogError(ex);
-            rssHash.Clear();
+            values.Clear();
         }
     }
 
     /// <summary>
-    /// Returns the occurrence at indexPos for a path key built by ParseXmlValues, or null when the
+    /// Returns the occurrence at index for a path key built by ParseXmlValues, or null when the
     /// key is absent, the index is past the end or the stored value is an empty string; nulls
     /// recorded for empty elements also come back as null.
     /// </summary>
-    internal static string GetXmlValue(Dictionary<string, List<string>> allNodeHash, string getValueAPI, int indexPos)
+    internal static string GetXmlValue(Dictionary<string, List<string>> values, string key, int index)
     {
-        if (allNodeHash.ContainsKey(getValueAPI))
+        if (values.ContainsKey(key))
         {
-            if (allNodeHash[getValueAPI].Count>indexPos && allNodeHash[getValueAPI][indexPos]!=String.Empty)
+            if (values[key].Count>index && values[key][index]!=String.Empty)
             {
-                return allNodeHash[getValueAPI][indexPos];
+                return values[key][index];
             }
         }
         return null;
@@ -340,17 +340,17 @@ public sealed class SharingPolicyHelper
 
     /// <summary>
     /// Built from the same fixed pieces around the data folder as the target path in
-    /// IsFileDownloaded, with the machine value and GUID in the two variable slots.
+    /// IsFileDownloaded, with the GUID and extension in the two variable slots.
     /// </summary>
-    internal static string BuildFilePath(string dataValueMachine, string dataValueGUID)
+    internal static string BuildFilePath(string guid, string extension)
     {
-        return AppPaths.DataFolder + StringTable.bp(465519144) + dataValueMachine + StringTable.bp(465519152) + dataValueGUID;
+        return AppPaths.DataFolder + StringTable.bp(465519144) + guid + StringTable.bp(465519152) + extension;
     }
 
     internal static string JoinRecursiveBaseUrls(ObservableCollection<FileSharingPolicyModel> observableCollection)
     {
         List<string> itemAddress = new List<string>();
-        getAddressFiltered(observableCollection, ref itemAddress);
+        CollectRecursiveBaseUrls(observableCollection, ref itemAddress);
         // Joins the collected s3BaseUrl values with a fixed delimiter and trims trailing commas;
         // an empty tree gives an empty string.
         string CSV = string.Join(StringTable.bp(465519160), itemAddress.Select(i => i.ToString()).ToArray()).TrimEnd(',');
@@ -448,26 +448,26 @@ public sealed class SharingPolicyHelper
         Logger.LogException(ex);
     }
 
-    public static string BuildAuthToken()
+    public static string BuildDeviceToken()
     {
         // Base64 of the UTF-8 bytes of a string formatted from CustomerID and DeviceUserID;
         // AddDefaultRootMachineNameItem gives its folder the same value as GUID, so both must keep
         // the same format string to match.
-        string seo = String.Format(StringTable.bp(465519442), MainWindow.DeviceSettings.CustomerID, MainWindow.DeviceSettings.DeviceUserID);
-        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(seo));
+        string folderUrl = String.Format(StringTable.bp(465519442), MainWindow.DeviceSettings.CustomerID, MainWindow.DeviceSettings.DeviceUserID);
+        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(folderUrl));
     }
 
-    internal static void ShowNotice(string v)
+    internal static void ShowNotice(string message)
     {
-        MessagePopup a = new MessagePopup(v);
-        a.Show();
+        MessagePopup popup = new MessagePopup(message);
+        popup.Show();
     }
 
     public static string BuildCustomerToken()
     {
         // Same scheme with CustomerID only; matches the GUID given by AddDefaultRootCustomerItem.
-        string seo = String.Format(StringTable.bp(465519474), MainWindow.DeviceSettings.CustomerID);
-        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(seo));
+        string folderUrl = String.Format(StringTable.bp(465519474), MainWindow.DeviceSettings.CustomerID);
+        return System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(folderUrl));
     }
 
     public static bool IsFileDownloaded(FileSharingPolicyModel item)
@@ -484,7 +484,7 @@ public sealed class SharingPolicyHelper
         return result;
     }
 
-    public static string GetSettingsPath()
+    public static string GetPoliciesPath()
     {
         // LoadPolicies falls back to this file when no JSON is passed in.
         return Path.Combine(AppPaths.DataFolder, StringTable.bp(465519377));
@@ -499,7 +499,7 @@ public sealed class SharingPolicyHelper
             // reassignment is why data is passed by ref. Example: data [C, D, X] and newData [Y]
             // give [C, D, Y].
             string customerGUID = BuildCustomerToken();
-            string deviceGUID = BuildAuthToken();
+            string deviceGUID = BuildDeviceToken();
             FileSharingPolicyModel rootItem = (from level1 in newData
                                                where level1.GUID == customerGUID || level1.GUID == deviceGUID
                                                select level1).FirstOrDefault();
@@ -597,9 +597,9 @@ public sealed class SharingPolicyHelper
             if (File.Exists(contextFilePath))
             {
                 // A missing file or a read error gives a new ClientConfig, but blank or malformed
-                // content returns null, because _deserializeMetaFileFromString catches its own
+                // content returns null, because DeserializeClientConfig catches its own
                 // errors.
-                config = _deserializeMetaFileFromString(File.ReadAllText(contextFilePath));
+                config = DeserializeClientConfig(File.ReadAllText(contextFilePath));
             }
             else
             {
@@ -615,17 +615,17 @@ public sealed class SharingPolicyHelper
 
     private static void AddDefaultRootCustomerItem(ref ObservableCollection<FileSharingPolicyModel> data)
     {
-        string seo = String.Format(StringTable.bp(465519474), MainWindow.DeviceSettings.CustomerID);
+        string folderUrl = String.Format(StringTable.bp(465519474), MainWindow.DeviceSettings.CustomerID);
         // A recursive folder whose s3BaseUrl is the formatted customer string and whose GUID is
         // that string in Base64, the value BuildCustomerToken returns; the null child list makes
-        // FindByGuid and getAddressFiltered treat it as childless.
+        // FindByGuid and CollectRecursiveBaseUrls treat it as childless.
         FileSharingPolicyModel level1 = new FileSharingPolicyModel()
         {
             isFile = false,
             isRecursive = true,
             fileExtension = StringTable.bp(465519507),
-            s3BaseUrl = seo,
-            GUID = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(seo)),
+            s3BaseUrl = folderUrl,
+            GUID = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(folderUrl)),
             fileSize = 0,
             fileName = StringTable.bp(465519523),
             id = String.Empty,
@@ -637,16 +637,16 @@ public sealed class SharingPolicyHelper
 
     private static void AddDefaultRootMachineNameItem(ref ObservableCollection<FileSharingPolicyModel> data)
     {
-        string seo = String.Format(StringTable.bp(465519442), MainWindow.DeviceSettings.CustomerID, MainWindow.DeviceSettings.DeviceUserID);
+        string folderUrl = String.Format(StringTable.bp(465519442), MainWindow.DeviceSettings.CustomerID, MainWindow.DeviceSettings.DeviceUserID);
         // Device folder built the same way from CustomerID and DeviceUserID, so its GUID equals
-        // BuildAuthToken and DeserializePolicies later renames it with the same display name.
+        // BuildDeviceToken and DeserializePolicies later renames it with the same display name.
         FileSharingPolicyModel level1 = new FileSharingPolicyModel()
         {
             isFile = false,
             isRecursive = true,
             fileExtension = StringTable.bp(465519507),
-            s3BaseUrl = seo,
-            GUID = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(seo)),
+            s3BaseUrl = folderUrl,
+            GUID = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(folderUrl)),
             fileSize = 0,
             fileName = StringTable.bp(465519135),
             id = String.Empty,
@@ -657,7 +657,7 @@ public sealed class SharingPolicyHelper
         data.Add(level1);
     }
 
-    private static List<String> getAddressFiltered(ObservableCollection<FileSharingPolicyModel> data, ref List<String> list)
+    private static List<String> CollectRecursiveBaseUrls(ObservableCollection<FileSharingPolicyModel> data, ref List<String> list)
     {
         if (data != null && data.Count > 0)
         {
@@ -670,7 +670,7 @@ public sealed class SharingPolicyHelper
 
                 if (item.subItemsJsonArray != null && item.subItemsJsonArray.Count > 0)
                 {
-                    getAddressFiltered(item.subItemsJsonArray, ref list);
+                    CollectRecursiveBaseUrls(item.subItemsJsonArray, ref list);
 
                 }
 
@@ -689,13 +689,13 @@ public sealed class SharingPolicyHelper
         string contextFilePath = Path.Combine(AppPaths.DataFolder, StringTable.bp(465519396));
         if (File.Exists(contextFilePath))
         {
-            ClientConfig _data = _deserializeMetaFileFromString(File.ReadAllText(contextFilePath));
-            if (_data != null)
+            ClientConfig stored = DeserializeClientConfig(File.ReadAllText(contextFilePath));
+            if (stored != null)
             {
-                if (_data.DeviceID != MainWindow.DeviceSettings.DeviceID ||
-                    _data.CustomerID != MainWindow.DeviceSettings.CustomerID ||
-                _data.DeviceUserID != MainWindow.DeviceSettings.DeviceUserID ||
-                _data.ServerPath != MainWindow.DeviceSettings.ServerPath)
+                if (stored.DeviceID != MainWindow.DeviceSettings.DeviceID ||
+                    stored.CustomerID != MainWindow.DeviceSettings.CustomerID ||
+                stored.DeviceUserID != MainWindow.DeviceSettings.DeviceUserID ||
+                stored.ServerPath != MainWindow.DeviceSettings.ServerPath)
                 {
                     recreateContextFile();
                     return;
@@ -710,9 +710,9 @@ public sealed class SharingPolicyHelper
         else
         {
 
-            string CONTEXT_CUSTOMER_CONTENT = _serializeMetaFiletoString();
-            LogInfo(StringTable.bp(465519552) + CONTEXT_CUSTOMER_CONTENT);
-            File.WriteAllText(Path.Combine(AppPaths.DataFolder, StringTable.bp(465519396)), CONTEXT_CUSTOMER_CONTENT);
+            string content = SerializeClientConfig();
+            LogInfo(StringTable.bp(465519552) + content);
+            File.WriteAllText(Path.Combine(AppPaths.DataFolder, StringTable.bp(465519396)), content);
         }
     }
 
@@ -738,7 +738,7 @@ public sealed class SharingPolicyHelper
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
     }
 
-    private static ClientConfig _deserializeMetaFileFromString(string value)
+    private static ClientConfig DeserializeClientConfig(string value)
     {
         ClientConfig meta = null;
         try
@@ -758,7 +758,7 @@ public sealed class SharingPolicyHelper
     }
 
     //get the device context to store for the next run
-    private static string _serializeMetaFiletoString()
+    private static string SerializeClientConfig()
     {
 
         try
@@ -783,7 +783,7 @@ public sealed class SharingPolicyHelper
     {
         try
         {
-            // Deletes every file and subdirectory in the data folder, the policy settings file
+            // Deletes every file and subdirectory in the data folder, the policy file
             // included, before writing the new snapshot; an error partway is logged and can leave
             // the folder partly cleared with no snapshot.
             DirectoryInfo di = new DirectoryInfo(AppPaths.DataFolder);
@@ -795,9 +795,9 @@ public sealed class SharingPolicyHelper
             {
                 dir.Delete(true);
             }
-            string CONTEXT_CUSTOMER_CONTENT = _serializeMetaFiletoString();
-            LogInfo(StringTable.bp(465519534) + CONTEXT_CUSTOMER_CONTENT);
-            File.WriteAllText(Path.Combine(AppPaths.DataFolder, StringTable.bp(465519396)), CONTEXT_CUSTOMER_CONTENT);
+            string content = SerializeClientConfig();
+            LogInfo(StringTable.bp(465519534) + content);
+            File.WriteAllText(Path.Combine(AppPaths.DataFolder, StringTable.bp(465519396)), content);
         }
         catch (Exception ex)
         {

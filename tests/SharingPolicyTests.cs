@@ -44,7 +44,7 @@ public class SharingPolicyTests
     [Fact]
     public void PoliciesAreWrittenBackAndReadFromTheSettingsFile()
     {
-        string path = SharingPolicyHelper.GetSettingsPath();
+        string path = SharingPolicyHelper.GetPoliciesPath();
         Directory.CreateDirectory(AppPaths.DataFolder);
         try
         {

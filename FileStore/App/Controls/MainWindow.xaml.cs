@@ -127,10 +127,10 @@ namespace App.Controls
           Directory.CreateDirectory(AppPaths.DataFolder);
 
         // Create file too
-        if (!File.Exists(SharingPolicyHelper.GetSettingsPath()))
-          File.Create(SharingPolicyHelper.GetSettingsPath()).Dispose();
+        if (!File.Exists(SharingPolicyHelper.GetPoliciesPath()))
+          File.Create(SharingPolicyHelper.GetPoliciesPath()).Dispose();
           
-        // The directory and settings file are created above before the watcher is built, because
+        // The directory and policy file are created above before the watcher is built, because
         // FileSystemWatcher rejects a Path that does not exist. File.Create returns an open
         // stream, and it is disposed at once so the file is not left locked.
         var _fileWatcher = new FileSystemWatcher()
@@ -176,7 +176,7 @@ namespace App.Controls
             if (tempModel != null && tempModel.subItemsJsonArray != null && tempModel.subItemsJsonArray.Count > 0)
             {
               string fileServiceGuid = SharingPolicyHelper.BuildCustomerToken();
-              string readWriteFileServiceGuid = SharingPolicyHelper.BuildAuthToken();
+              string readWriteFileServiceGuid = SharingPolicyHelper.BuildDeviceToken();
               // Matches a top-level item whose GUID equals either token. If any item matches, the
               // whole new tree replaces MainModel; otherwise the new items are merged into the
               // existing tree.
