@@ -580,7 +580,7 @@ namespace App.Controls
         }
 
         // Delete the local copies when confirmed
-        dialog.AddClosed(new EventHandler((s, args) => DeleteLocalFiles(files)));
+        dialog.AddSubmitted(new EventHandler((s, args) => DeleteLocalFiles(files)));
         dialog.ShowDialog();
         return;
       }

@@ -1,6 +1,6 @@
 /*
  * A confirm/cancel window that shows a message. Confirm raises the handlers registered through
- * AddClosed and then closes; cancel only closes. A left-button press anywhere on the window drags
+ * AddSubmitted and then closes; cancel only closes. A left-button press anywhere on the window drags
  * it.
  */
 using System;
@@ -15,11 +15,11 @@ namespace App.Controls
     public sealed partial class MessageDialog : Window
     {
         /// <summary>
-        /// The event is private, so outside code can subscribe only through AddClosed and
-        /// RemoveClosed; it is raised only by the confirm button, not when the window closes in
+        /// The event is private, so outside code can subscribe only through AddSubmitted and
+        /// RemoveSubmitted; it is raised only by the confirm button, not when the window closes in
         /// other ways.
         /// </summary>
-        private event EventHandler submited;
+        private event EventHandler submitted;
 
         public MessageDialog(string message)
         {
@@ -28,14 +28,14 @@ namespace App.Controls
             messageText.Text = message;
         }
 
-        public void AddClosed(EventHandler handler)
+        public void AddSubmitted(EventHandler handler)
         {
-            submited += handler;
+            submitted += handler;
         }
 
-        public void RemoveClosed(EventHandler handler)
+        public void RemoveSubmitted(EventHandler handler)
         {
-            submited -= handler;
+            submitted -= handler;
         }
 
         void ClickOKBtn()
@@ -45,10 +45,10 @@ namespace App.Controls
 
         void submitBtn_Click(object sender, RoutedEventArgs e)
         {
-            if (submited != null)
+            if (submitted != null)
             {
                 // Handlers receive null event args, not EventArgs.Empty.
-                submited(this, null);
+                submitted(this, null);
             }
 
             // Close runs after the handlers, so they still see the dialog open.
