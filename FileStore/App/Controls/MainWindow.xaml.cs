@@ -175,15 +175,15 @@ namespace App.Controls
 
             if (tempModel != null && tempModel.subItemsJsonArray != null && tempModel.subItemsJsonArray.Count > 0)
             {
-              string fileServiceGuid = SharingPolicyHelper.BuildCustomerToken();
-              string readWriteFileServiceGuid = SharingPolicyHelper.BuildDeviceToken();
+              string customerGuid = SharingPolicyHelper.BuildCustomerToken();
+              string deviceGuid = SharingPolicyHelper.BuildDeviceToken();
               // Matches a top-level item whose GUID equals either token. If any item matches, the
               // whole new tree replaces MainModel; otherwise the new items are merged into the
               // existing tree.
-              Func<FileSharingPolicyModel, bool> fileService = (FileSharingPolicyModel model) => model.GUID.Equals(fileServiceGuid) || model.GUID.Equals(readWriteFileServiceGuid);
+              Func<FileSharingPolicyModel, bool> isRootFolder = (FileSharingPolicyModel model) => model.GUID.Equals(customerGuid) || model.GUID.Equals(deviceGuid);
 
               // For File Service, just update the existing GUIDs and add the missing ones
-              if (tempModel.subItemsJsonArray.Any(fileService))
+              if (tempModel.subItemsJsonArray.Any(isRootFolder))
               {
                 // Update the File Service Model
                 MainModel = tempModel;
@@ -263,10 +263,7 @@ namespace App.Controls
         MainWindow.Permissions = SharingPolicyHelper.LoadClientConfig();
 
         // Set-up the model
-        FileStore.Model.FileSharingPolicyModel _fileSRJsonModel = SharingPolicyHelper.LoadPolicies(true, null);
-
-        // Set Up Model
-        CurrentModel = MainModel = _fileSRJsonModel;
+        CurrentModel = MainModel = SharingPolicyHelper.LoadPolicies(true, null);
 
       }
       catch (Exception ex)
@@ -306,7 +303,7 @@ namespace App.Controls
     /// Navigation (into a folder or back out) ends here. UpdateButtons runs after CurrentModel
     /// changes, so the upload button is judged against the folder being entered.
     /// </summary>
-    private void GoBackFile(FileSharingPolicyModel currentFolder)
+    private void ShowFolder(FileSharingPolicyModel currentFolder)
     {
       try{
         CurrentModel = currentFolder;
@@ -329,7 +326,7 @@ namespace App.Controls
       SearchBox.Clear();
 
       // Pops one level. If the stack is empty, nothing changes.
-      FileStore.Model.FileSharingPolicyModel lastModel = GetBackFolderFile();
+      FileSharingPolicyModel lastModel = PopBackHistory();
 
       // if model exists
       if (lastModel != null)
@@ -342,7 +339,7 @@ namespace App.Controls
         if (newFolderModel == null) newFolderModel = lastModel;
 
         // Refresh Back Folder
-        GoBackFile(newFolderModel);
+        ShowFolder(newFolderModel);
 
         // Refresh The UI
         ShowHideBottomMessage();
@@ -355,17 +352,17 @@ namespace App.Controls
     }
 
     // Just to send back
-    private void AsyncCallback(string jsonPath)
+    private void OnSyncCompleted(string outcome)
     {
       // For UI, all interactions
       Dispatcher.BeginInvoke(new Action(delegate
       {
         // If error happened in the run
-        if (jsonPath.Equals(StringTable.Get(465518738)))
+        if (outcome.Equals(StringTable.Get(465518738)))
         {
           // A popup is shown only when the callback value equals that table string. Any other
           // value just ends the sync.
-          new MessagePopup(jsonPath).Show();
+          new MessagePopup(outcome).Show();
         }
 
         // Hide the loading overlay
@@ -422,7 +419,7 @@ namespace App.Controls
 
             // ShowHideBottomMessage below runs even when the try block failed, so the path text
             // follows whatever CurrentModel ended up as.
-            GoBackFile(newFolderModel);
+            ShowFolder(newFolderModel);
           }
         }
       }
@@ -436,14 +433,14 @@ namespace App.Controls
 
     /// <summary>
     /// The whole tree's URLs are joined recursively, not just the current folder's. The grid is
-    /// disabled and the overlay shown until AsyncCallback reverses both.
+    /// disabled and the overlay shown until OnSyncCompleted reverses both.
     /// </summary>
     private void SyncFiles()
     {
       if (MainModel != null)
       {
-        string pointIndexArray = SharingPolicyHelper.JoinRecursiveBaseUrls(MainModel.subItemsJsonArray);
-        SharingPolicyHelper.LogInfo("JSON: " + pointIndexArray);
+        string baseUrls = SharingPolicyHelper.JoinRecursiveBaseUrls(MainModel.subItemsJsonArray);
+        SharingPolicyHelper.LogInfo("JSON: " + baseUrls);
 
         // Disable the main grid
         RootGrid.IsEnabled = false;
@@ -454,7 +451,7 @@ namespace App.Controls
         SharingPolicyHelper.ValidateClientConfig();
 
         // Run the sync
-        SyncUploader.Upload(XmlRequestBuilder.BuildQueryXml(pointIndexArray), new Action<string>(AsyncCallback));
+        SyncUploader.Upload(XmlRequestBuilder.BuildQueryXml(baseUrls), new Action<string>(OnSyncCompleted));
       }
     }
 
@@ -533,7 +530,7 @@ namespace App.Controls
     /// <summary>
     /// Returns null when there is no earlier folder. btnUpDirectory_Click treats that as a no-op.
     /// </summary>
-    private FileSharingPolicyModel GetBackFolderFile()
+    private FileSharingPolicyModel PopBackHistory()
     {
       FileSharingPolicyModel lastModel = null;
       if (backHistory != null && backHistory.Count > 0)
@@ -570,7 +567,7 @@ namespace App.Controls
         if (files.Count == 1)
         {
           string fileName = files[0].fileName;
-          string fileSize = SharingPolicyHelper.FormatBytes(files[0].fileSize).ToString();
+          string fileSize = SharingPolicyHelper.FormatBytes(files[0].fileSize);
           dialog = new MessageDialog(string.Format(StringTable.Get(465518864), fileName, fileSize));
         }
         else
