@@ -1,5 +1,5 @@
 /*
- * Loads an object of type T0 from an XML file, read from the normal file system or, when an
+ * Loads an object of type T from an XML file, read from the normal file system or, when an
  * isolated-storage store is passed, from that store. Load opens the reader, builds an
  * XmlSerializer that also knows any extra types given, deserializes, and the using block disposes
  * the reader even when deserialization throws.
@@ -9,16 +9,16 @@ using System.IO;
 using System.IO.IsolatedStorage;
 using System.Xml.Serialization;
 
-sealed class ConfigSerializer<T0> where T0 : class
+sealed class ConfigSerializer<T> where T : class
 {
-    internal static T0 Load(Type[] extraTypes, string filepath, IsolatedStorageFile isoFile)
+    internal static T Load(Type[] extraTypes, string filepath, IsolatedStorageFile isoFile)
     {
-        T0 obj = default(T0);
+        T obj = default(T);
         using (TextReader reader = GetTextReader(filepath, isoFile))
         {
             XmlSerializer ser = GetXmlSerializer(extraTypes);
-            // The as cast gives null when the deserialized root is not a T0.
-            obj = ser.Deserialize(reader) as T0;
+            // The as cast gives null when the deserialized root is not a T.
+            obj = ser.Deserialize(reader) as T;
         }
         return obj;
     }
@@ -39,7 +39,7 @@ sealed class ConfigSerializer<T0> where T0 : class
 
     private static XmlSerializer GetXmlSerializer(Type[] extraTypes)
     {
-        Type type = typeof(T0);
+        Type type = typeof(T);
         XmlSerializer ser = null;
         if (extraTypes != null)
         {
