@@ -302,7 +302,7 @@ public sealed class SharingPolicyHelper
 
                             // Example: fullName "ab" with lengths [1, 1] becomes "a" with [1].
                             fullName = fullName.Remove(fullName.Length - lengthElement[lengthElement.Count - 1], lengthElement[lengthElement.Count - 1]);
-                            lengthElement.RemoveAt((int)lengthElement.Count - 1);
+                            lengthElement.RemoveAt(lengthElement.Count - 1);
                         }
 
                     }
@@ -353,8 +353,7 @@ public sealed class SharingPolicyHelper
         CollectRecursiveBaseUrls(observableCollection, ref itemAddress);
         // Joins the collected s3BaseUrl values with a fixed delimiter and trims trailing commas;
         // an empty tree gives an empty string.
-        string CSV = string.Join(StringTable.bp(465519160), itemAddress.Select(i => i.ToString()).ToArray()).TrimEnd(',');
-        return CSV;
+        return string.Join(StringTable.bp(465519160), itemAddress.Select(i => i.ToString()).ToArray()).TrimEnd(',');
     }
     /// <summary>
     /// to get the relative path of a downloaded file

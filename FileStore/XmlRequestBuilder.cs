@@ -72,14 +72,11 @@ public sealed class XmlRequestBuilder
             // missing from the packet.
             xDoc.Flush();  //pushing data into stream 
 
-            byte[] byteArr = new byte[memStm.Length];
-
-            byteArr = memStm.ToArray();
+            byte[] byteArr = memStm.ToArray();
 
             retPacket = System.Text.Encoding.UTF8.GetString(byteArr, 0, byteArr.Length);
 
             memStm.Close();
-            byteArr = null;
         }
         catch (Exception ex)
         {
@@ -137,14 +134,11 @@ public sealed class XmlRequestBuilder
             xDoc.WriteEndDocument();
             xDoc.Flush();  //pushing data into stream 
 
-            byte[] byteArr = new byte[memStm.Length];
-
-            byteArr = memStm.ToArray();
+            byte[] byteArr = memStm.ToArray();
 
             retPacket = System.Text.Encoding.UTF8.GetString(byteArr, 0, byteArr.Length);
 
             memStm.Close();
-            byteArr = null;
         }
         catch (Exception ex)
         {
@@ -207,14 +201,11 @@ public sealed class XmlRequestBuilder
             xDoc.WriteEndDocument();
             xDoc.Flush();  //pushing data into stream 
 
-            byte[] byteArr = new byte[memStm.Length];
-
-            byteArr = memStm.ToArray();
+            byte[] byteArr = memStm.ToArray();
 
             retPacket = System.Text.Encoding.UTF8.GetString(byteArr, 0, byteArr.Length);
 
             memStm.Close();
-            byteArr = null;
         }
         catch (Exception ex)
         {
