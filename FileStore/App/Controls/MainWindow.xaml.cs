@@ -786,7 +786,7 @@ namespace App.Controls
         IList selectedItems = FileList.SelectedItems;
         if (selectedItems != null && selectedItems.Count > 0)
         {
-          ObservableCollection<FileSharingPolicyModel> uploadCollections = new ObservableCollection<FileSharingPolicyModel>();
+          ObservableCollection<FileSharingPolicyModel> downloadQueue = new ObservableCollection<FileSharingPolicyModel>();
           for (int i = 0; i < selectedItems.Count; i++)
           {
             FileSharingPolicyModel model = selectedItems[i] as FileSharingPolicyModel;
@@ -802,7 +802,7 @@ namespace App.Controls
               // ToUpload for new local files.
               model.UpdateUploadStatus(false, false);
               model.ToUpload = false;
-              uploadCollections.Add(model);
+              downloadQueue.Add(model);
             }
             else
             {
@@ -813,15 +813,15 @@ namespace App.Controls
                 {
                   pendingFiles[j].UpdateUploadStatus(false, false);
                   pendingFiles[j].ToUpload = false;
-                  uploadCollections.Add(pendingFiles[j]);
+                  downloadQueue.Add(pendingFiles[j]);
                 }
               }
             }
           }
 
-          if (uploadCollections.Count > 0)
+          if (downloadQueue.Count > 0)
           {
-            TransferPanel.SetFiles(uploadCollections);
+            TransferPanel.SetFiles(downloadQueue);
             TransferPanel.Visibility = Visibility.Visible;
           }
           else
