@@ -29,7 +29,7 @@ namespace Startup
                 string command = args[0].ToLower();
                 if (command == "-restoreprocesear")
                 {
-                    UnregisterApp();
+                    RefreshInternetSettings();
                 }
                 else if (command == "-restoreap")
                 {
@@ -247,7 +247,7 @@ namespace Startup
             return res;
         }
 
-        private static void UnregisterApp()
+        private static void RefreshInternetSettings()
         {
             Win32.InternetSetOption(IntPtr.Zero, 39, IntPtr.Zero, 0);
             Win32.InternetSetOption(IntPtr.Zero, 37, IntPtr.Zero, 0);
