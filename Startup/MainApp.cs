@@ -67,14 +67,14 @@ namespace Startup
             {
                 if (args != null && args.Length == 2)
                 {
-                    List<ApplicationInfoModel> alapplicationinfomodelignorelist;
-                    foreach (string process in args[1].Split(','))
+                    List<ApplicationInfoModel> matches;
+                    foreach (string appId in args[1].Split(','))
                     {
-                        alapplicationinfomodelignorelist = GetApplication(forceignorelist, process);
-                        if (alapplicationinfomodelignorelist != null && alapplicationinfomodelignorelist.Count == 1)
+                        matches = GetApplication(forceignorelist, appId);
+                        if (matches != null && matches.Count == 1)
                         {
-                            ApplicationInfoModel applicationinfomodelignore = alapplicationinfomodelignorelist.First();
-                            string packageFullName = (applicationinfomodelignore.packageFullName ?? string.Empty).Replace("'", "''");
+                            ApplicationInfoModel application = matches.First();
+                            string packageFullName = (application.packageFullName ?? string.Empty).Replace("'", "''");
                             string script = string.Format(forceignorelist
                                 ? "Remove-AppxPackage -Package '{0}' -AllUsers"
                                 : "Get-AppXPackage -User (Get-WmiObject -Class:Win32_ComputerSystem | Select-Object Username).Username | Where-Object PackageFullName -EQ '{0}' | Remove-AppXPackage", packageFullName);
