@@ -121,7 +121,7 @@ namespace Startup
                         powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,@{Name='IsNonRemovable';Expression={$_.NonRemovable}},PackageFamilyName,@{Name='AppID';Expression={$_.Name}}");
                     else
                         powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,@{Name='IsNonRemovable';Expression={$_.NonRemovable}},PackageFamilyName,@{Name='AppID';Expression={$_.Name}} | where { $_.PackageFullName -notlike '*UniversalStore*' }");
-                    bool y = false;
+                    bool nonRemovable = false;
                     foreach (PSObject power in powerShellInstance.Invoke())
                     {
                         string name = power.Members["Name"].Value.ToString();
@@ -130,20 +130,20 @@ namespace Startup
                         string IsFramework = power.Members["IsFramework"].Value.ToString();
                         string IsNonRemovable = power.Members["IsNonRemovable"].Value.ToString();
                         string packageFamilyName = power.Members["PackageFamilyName"].Value.ToString();
-                        bool.TryParse(IsNonRemovable, out y);
+                        bool.TryParse(IsNonRemovable, out nonRemovable);
 
                         int stateUWP = (ApplicationConstants.SystemApps.Any(x => x.Equals(nameletter))) ||
-                           y || (packageFamilyName == "MicrosoftCorporationII.Win10LPSetCustomDefaults_1.0.0.2_x64__8wekyb3d8bbwe") ? (int)State.HasNofocrceignoreRemoved : (int)State.hasNonIgnoreRemoved;
+                           nonRemovable || (packageFamilyName == "MicrosoftCorporationII.Win10LPSetCustomDefaults_1.0.0.2_x64__8wekyb3d8bbwe") ? (int)State.HasNofocrceignoreRemoved : (int)State.hasNonIgnoreRemoved;
 
 
-                        ApplicationInfoModel wd = new ApplicationInfoModel(name, packageFullName, nameletter, IsFramework, stateUWP);
+                        ApplicationInfoModel application = new ApplicationInfoModel(name, packageFullName, nameletter, IsFramework, stateUWP);
                         if (string.IsNullOrWhiteSpace(appID))
                         {
-                            listuwp.Add(wd);
+                            listuwp.Add(application);
                         }
                         else if (appID.Equals(nameletter))
                         {
-                            listuwp.Add(wd);
+                            listuwp.Add(application);
                             break;
                         }
                     }
