@@ -172,28 +172,28 @@ namespace Startup
 
                             if (split.Length == 4)
                             {
-                                string s = split[0];
-                                string s1 = split[1];
-                                string s2 = split[2];
+                                string keyPath = split[0];
+                                string valueName = split[1];
+                                string value = split[2];
                                 RegistryValueKind kind = GetRegistryValueKind(split[3]);
 
                                 GroupPolicySection scope = GroupPolicySection.Machine;
-                                if (s.StartsWith("HKEY_CURRENT_USER", StringComparison.InvariantCultureIgnoreCase))
+                                if (keyPath.StartsWith("HKEY_CURRENT_USER", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     scope = GroupPolicySection.User;
-                                    s = Regex.Replace(s, @"HKEY_CURRENT_USER\\?", string.Empty, RegexOptions.IgnoreCase);
+                                    keyPath = Regex.Replace(keyPath, @"HKEY_CURRENT_USER\\?", string.Empty, RegexOptions.IgnoreCase);
                                 }
                                 using (RegistryKey root = gpo.GetRootRegistryKey(scope))
                                 {
-                                    using (RegistryKey hkcuSoftware = root.CreateSubKey(s))
+                                    using (RegistryKey key = root.CreateSubKey(keyPath))
                                     {
-                                        if (s2 == "DELETE")
+                                        if (value == "DELETE")
                                         {
-                                            hkcuSoftware.DeleteValue(s1, false);
+                                            key.DeleteValue(valueName, false);
                                         }
                                         else
                                         {
-                                            hkcuSoftware.SetValue(s1, s2, kind);
+                                            key.SetValue(valueName, value, kind);
                                         }
                                     }
                                 }
