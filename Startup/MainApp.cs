@@ -125,7 +125,7 @@ namespace Startup
                     foreach (PSObject power in powerShellInstance.Invoke())
                     {
                         string name = power.Members["Name"].Value.ToString();
-                        string packageFullName = (power.Members["PackageFullName"].Value.ToString());
+                        string packageFullName = power.Members["PackageFullName"].Value.ToString();
                         string nameletter = power.Members["AppID"].Value.ToString();
                         string IsFramework = power.Members["IsFramework"].Value.ToString();
                         string IsNonRemovable = power.Members["IsNonRemovable"].Value.ToString();
@@ -212,8 +212,7 @@ namespace Startup
             RegistryValueKind res = RegistryValueKind.DWord;
             if (!string.IsNullOrWhiteSpace(regvalue))
             {
-                string targetType = regvalue.ToUpper();
-                switch (targetType)
+                switch (regvalue.ToUpper())
                 {
                     case "REG_DWORD":
                         res = RegistryValueKind.DWord;
