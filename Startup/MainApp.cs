@@ -29,7 +29,7 @@ namespace Startup
                 string command = args[0].ToLower();
                 if (command == "-restoreprocesear")
                 {
-                    UnregisterApp();
+                    RefreshInternetSettings();
                 }
                 else if (command == "-restoreap")
                 {
@@ -67,14 +67,14 @@ namespace Startup
             {
                 if (args != null && args.Length == 2)
                 {
-                    List<ApplicationInfoModel> alapplicationinfomodelignorelist;
-                    foreach (string process in args[1].Split(','))
+                    List<ApplicationInfoModel> matches;
+                    foreach (string appId in args[1].Split(','))
                     {
-                        alapplicationinfomodelignorelist = GetApplication(forceignorelist, process);
-                        if (alapplicationinfomodelignorelist != null && alapplicationinfomodelignorelist.Count == 1)
+                        matches = GetApplication(forceignorelist, appId);
+                        if (matches != null && matches.Count == 1)
                         {
-                            ApplicationInfoModel applicationinfomodelignore = alapplicationinfomodelignorelist.First();
-                            string packageFullName = (applicationinfomodelignore.packageFullName ?? string.Empty).Replace("'", "''");
+                            ApplicationInfoModel application = matches.First();
+                            string packageFullName = (application.packageFullName ?? string.Empty).Replace("'", "''");
                             string script = string.Format(forceignorelist
                                 ? "Remove-AppxPackage -Package '{0}' -AllUsers"
                                 : "Get-AppXPackage -User (Get-WmiObject -Class:Win32_ComputerSystem | Select-Object Username).Username | Where-Object PackageFullName -EQ '{0}' | Remove-AppXPackage", packageFullName);
@@ -121,29 +121,29 @@ namespace Startup
                         powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,@{Name='IsNonRemovable';Expression={$_.NonRemovable}},PackageFamilyName,@{Name='AppID';Expression={$_.Name}}");
                     else
                         powerShellInstance.AddScript("Get-AppxPackage -Name *Microsoft* | Select Name, PackageFullName,IsFramework,@{Name='IsNonRemovable';Expression={$_.NonRemovable}},PackageFamilyName,@{Name='AppID';Expression={$_.Name}} | where { $_.PackageFullName -notlike '*UniversalStore*' }");
-                    bool y = false;
+                    bool nonRemovable = false;
                     foreach (PSObject power in powerShellInstance.Invoke())
                     {
                         string name = power.Members["Name"].Value.ToString();
-                        string packageFullName = (power.Members["PackageFullName"].Value.ToString());
+                        string packageFullName = power.Members["PackageFullName"].Value.ToString();
                         string nameletter = power.Members["AppID"].Value.ToString();
                         string IsFramework = power.Members["IsFramework"].Value.ToString();
                         string IsNonRemovable = power.Members["IsNonRemovable"].Value.ToString();
                         string packageFamilyName = power.Members["PackageFamilyName"].Value.ToString();
-                        bool.TryParse(IsNonRemovable, out y);
+                        bool.TryParse(IsNonRemovable, out nonRemovable);
 
                         int stateUWP = (ApplicationConstants.SystemApps.Any(x => x.Equals(nameletter))) ||
-                           y || (packageFamilyName == "MicrosoftCorporationII.Win10LPSetCustomDefaults_1.0.0.2_x64__8wekyb3d8bbwe") ? (int)State.HasNofocrceignoreRemoved : (int)State.hasNonIgnoreRemoved;
+                           nonRemovable || (packageFamilyName == "MicrosoftCorporationII.Win10LPSetCustomDefaults_1.0.0.2_x64__8wekyb3d8bbwe") ? (int)State.HasNofocrceignoreRemoved : (int)State.hasNonIgnoreRemoved;
 
 
-                        ApplicationInfoModel wd = new ApplicationInfoModel(name, packageFullName, nameletter, IsFramework, stateUWP);
+                        ApplicationInfoModel application = new ApplicationInfoModel(name, packageFullName, nameletter, IsFramework, stateUWP);
                         if (string.IsNullOrWhiteSpace(appID))
                         {
-                            listuwp.Add(wd);
+                            listuwp.Add(application);
                         }
                         else if (appID.Equals(nameletter))
                         {
-                            listuwp.Add(wd);
+                            listuwp.Add(application);
                             break;
                         }
                     }
@@ -172,28 +172,28 @@ namespace Startup
 
                             if (split.Length == 4)
                             {
-                                string s = split[0];
-                                string s1 = split[1];
-                                string s2 = split[2];
+                                string keyPath = split[0];
+                                string valueName = split[1];
+                                string value = split[2];
                                 RegistryValueKind kind = GetRegistryValueKind(split[3]);
 
                                 GroupPolicySection scope = GroupPolicySection.Machine;
-                                if (s.StartsWith("HKEY_CURRENT_USER", StringComparison.InvariantCultureIgnoreCase))
+                                if (keyPath.StartsWith("HKEY_CURRENT_USER", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     scope = GroupPolicySection.User;
-                                    s = Regex.Replace(s, @"HKEY_CURRENT_USER\\?", string.Empty, RegexOptions.IgnoreCase);
+                                    keyPath = Regex.Replace(keyPath, @"HKEY_CURRENT_USER\\?", string.Empty, RegexOptions.IgnoreCase);
                                 }
                                 using (RegistryKey root = gpo.GetRootRegistryKey(scope))
                                 {
-                                    using (RegistryKey hkcuSoftware = root.CreateSubKey(s))
+                                    using (RegistryKey key = root.CreateSubKey(keyPath))
                                     {
-                                        if (s2 == "DELETE")
+                                        if (value == "DELETE")
                                         {
-                                            hkcuSoftware.DeleteValue(s1, false);
+                                            key.DeleteValue(valueName, false);
                                         }
                                         else
                                         {
-                                            hkcuSoftware.SetValue(s1, s2, kind);
+                                            key.SetValue(valueName, value, kind);
                                         }
                                     }
                                 }
@@ -212,8 +212,7 @@ namespace Startup
             RegistryValueKind res = RegistryValueKind.DWord;
             if (!string.IsNullOrWhiteSpace(regvalue))
             {
-                string targetType = regvalue.ToUpper();
-                switch (targetType)
+                switch (regvalue.ToUpper())
                 {
                     case "REG_DWORD":
                         res = RegistryValueKind.DWord;
@@ -247,7 +246,7 @@ namespace Startup
             return res;
         }
 
-        private static void UnregisterApp()
+        private static void RefreshInternetSettings()
         {
             Win32.InternetSetOption(IntPtr.Zero, 39, IntPtr.Zero, 0);
             Win32.InternetSetOption(IntPtr.Zero, 37, IntPtr.Zero, 0);
