@@ -7,7 +7,7 @@ namespace LoggerdotNET
     /// </summary>
     public static class LogState
     {
-        public static string WriteToFile_;
+        public static string LogFilePath;
         public static BlockingQueue<LogEntry> logQueue = new BlockingQueue<LogEntry>(100);
 
         static LogState()
@@ -22,7 +22,7 @@ namespace LoggerdotNET
             while (true)
             {
                 LogEntry entry = logQueue.Dequeue();
-                string path = WriteToFile_;
+                string path = LogFilePath;
                 if (!string.IsNullOrWhiteSpace(path))
                 {
                     Logger.LogToFile(path, entry.Message);

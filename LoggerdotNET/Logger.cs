@@ -13,7 +13,7 @@ namespace LoggerdotNET
         /// <param name="logPath"></param>
         public static void SetFileStoreLogPath (string logPath)
         {
-            LogState.WriteToFile_ = logPath;
+            LogState.LogFilePath = logPath;
         }
         /// <summary>
         /// Log message
