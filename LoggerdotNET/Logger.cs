@@ -34,8 +34,7 @@ namespace LoggerdotNET
         {
             try
             {
-                String sPathName = path;
-                using (FileStream fs = new FileStream(sPathName, FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
                 using (StreamWriter m_streamWriter = new StreamWriter(fs))
                 {
                     m_streamWriter.BaseStream.Seek(0, SeekOrigin.End);
