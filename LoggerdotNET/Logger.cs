@@ -35,11 +35,11 @@ namespace LoggerdotNET
             try
             {
                 using (FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
-                using (StreamWriter m_streamWriter = new StreamWriter(fs))
+                using (StreamWriter streamWriter = new StreamWriter(fs))
                 {
-                    m_streamWriter.BaseStream.Seek(0, SeekOrigin.End);
-                    m_streamWriter.WriteLine(DateTime.Now + " :: " + message);
-                    m_streamWriter.Flush();
+                    streamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                    streamWriter.WriteLine(DateTime.Now + " :: " + message);
+                    streamWriter.Flush();
                 }
             } catch (Exception)
             {
