@@ -13,7 +13,7 @@ namespace LoggerdotNET
         /// <param name="logPath"></param>
         public static void SetFileStoreLogPath (string logPath)
         {
-            LogState.WriteToFile_ = logPath;
+            LogState.LogFilePath = logPath;
         }
         /// <summary>
         /// Log message
@@ -34,13 +34,12 @@ namespace LoggerdotNET
         {
             try
             {
-                String sPathName = path;
-                using (FileStream fs = new FileStream(sPathName, FileMode.OpenOrCreate, FileAccess.Write))
-                using (StreamWriter m_streamWriter = new StreamWriter(fs))
+                using (FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
+                using (StreamWriter streamWriter = new StreamWriter(fs))
                 {
-                    m_streamWriter.BaseStream.Seek(0, SeekOrigin.End);
-                    m_streamWriter.WriteLine(DateTime.Now + " :: " + message);
-                    m_streamWriter.Flush();
+                    streamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                    streamWriter.WriteLine(DateTime.Now + " :: " + message);
+                    streamWriter.Flush();
                 }
             } catch (Exception)
             {
