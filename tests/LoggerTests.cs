@@ -18,7 +18,8 @@ public class LoggerTests
         for (int i = 0; i < 100 && !text.Contains("broken job"); i++)
         {
             Thread.Sleep(50);
-            text = File.Exists(path) ? File.ReadAllText(path) : string.Empty;
+            try { text = File.Exists(path) ? File.ReadAllText(path) : string.Empty; }
+            catch (IOException) { }   // the writer has the file open: read again
         }
 
         Assert.Contains(" :: first message", text);
