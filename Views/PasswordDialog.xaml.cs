@@ -12,7 +12,7 @@ using Utility.Model;
 namespace Views
 {
     /// <summary>
-    /// Interaction logic for ChangePassword.xaml
+    /// Interaction logic for PasswordDialog.xaml
     /// </summary>
     public sealed partial class PasswordDialog : UserControlBase
     {

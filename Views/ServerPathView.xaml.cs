@@ -7,7 +7,7 @@ using Utility.Settings;
 namespace Views
 {
     /// <summary>
-    /// Interaction logic for MailSetting.xaml
+    /// Interaction logic for ServerPathView.xaml
     /// </summary>
     public sealed partial class ServerPathView : UIUtility.Controls.UserControlBase
     {

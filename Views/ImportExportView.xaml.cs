@@ -12,7 +12,7 @@ using Utility.Settings;
 namespace Views
 {
     /// <summary>
-    /// Interaction logic for GeneralSettline.xaml
+    /// Interaction logic for ImportExportView.xaml
     /// </summary>
     public sealed partial class ImportExportView : UIUtility.Controls.UserControlBase
     {
