@@ -8,9 +8,7 @@ using System.Windows;
 using LoggerdotNET;
 using Utility;
 using Utility.Settings;
-using Environment = System.Environment;
 using Utility.IPC;
-using LIN = System.Diagnostics.Process;
 using Utility.Common;
 
 namespace Views
@@ -30,9 +28,9 @@ namespace Views
         {
             new StartupApplication();
             System.Windows.Application.Current.Dispatcher.UnhandledException += (s, e) => Logger.LogException(e.Exception);
-            SubscribeMethods(args);
+            HandleArguments(args);
         }
-        private static void SubscribeMethods(string[] args)
+        private static void HandleArguments(string[] args)
         {
             UnblockMobileData(args);
             ShowProcess(args);
@@ -73,13 +71,13 @@ namespace Views
                 else if (isStartNix)
                 {
                     if (args.Length == 2)
-                        LIN.Start(args[1]);
+                        Process.Start(args[1]);
 
                     System.Windows.Application.Current.Shutdown();
                 }
                 else if (createdNew)
                 {
-                    MonitorAndReloadWhenAgentCrash();
+                    HostAgentService();
                     System.Windows.Application.Current.Run();
                 }
                 else
@@ -112,7 +110,7 @@ namespace Views
             }
         }
 
-        private static void MonitorAndReloadWhenAgentCrash()
+        private static void HostAgentService()
         {
             new Thread(() =>
             {
