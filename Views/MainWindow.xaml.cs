@@ -47,10 +47,6 @@ namespace Views
             this.Initialize();
         }
 
-        static MainWindow()
-        {
-        }
-
         public bool IsOnline
         {
             get => this.isOnline;
@@ -169,28 +165,28 @@ namespace Views
             this.AppSettings = SettingsHelper.Load(null);
             this.LoadDeviceName();
             this.InitMailBox();
-            this.StartUninstaller();
-            this.Pipe_Timer();
+            this.DeleteStartupShortcut();
+            this.StartStatusTimer();
         }
 
-        private void Pipe_Timer()
+        private void StartStatusTimer()
         {
             if (_checkStatusTimer == null)
             {
-                _checkStatusTimer = new Timer(new TimerCallback(this.OnTimedEvent), null, 0, 0x1d4c0);
+                _checkStatusTimer = new Timer(new TimerCallback(this.OnTimedEvent), null, 0, 120000);
             }
         }
 
-        private void StartUninstaller()
+        private void DeleteStartupShortcut()
         {
-            string path = "Nix Agent_2";
+            string shortcutName = "Nix Agent_2";
             string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
-            string str3 = $"{folderPath}\\{path}.url";
+            string shortcutPath = $"{folderPath}\\{shortcutName}.url";
             try
             {
-                if (File.Exists(str3))
+                if (File.Exists(shortcutPath))
                 {
-                    File.Delete(str3);
+                    File.Delete(shortcutPath);
                 }
             }
             catch (Exception exception)
@@ -210,7 +206,7 @@ namespace Views
         {
             foreach (ChatMessage message in this.Messages)
             {
-                if (message.isSelected == true)
+                if (message.isSelected)
                 {
                     int count = this.GetSelectedCount();
                     mailboxView.SelectionButton.Content = "Selected ( " + count + " )";
@@ -236,7 +232,7 @@ namespace Views
             int num = 0;
             foreach (ChatMessage message in this.Messages)
             {
-                if (message.isSelected == true)
+                if (message.isSelected)
                 {
                     num++;
                 }
@@ -246,33 +242,28 @@ namespace Views
 
         public void SetOnlineStatus(bool connected, bool accessDenied)
         {
-            bool status = connected;
-            bool flag = accessDenied;
             base.Dispatcher.BeginInvoke(new Action(delegate ()
             {
-                IsOnline = status;
-                if (status)
+                IsOnline = connected;
+                if (connected)
                 {
                     StatusText.Text = "Connected";
                     StatusText.Foreground = Brushes.Green;
-                    BitmapImage image = new BitmapImage(new Uri("Resources/Icons/online.png", UriKind.RelativeOrAbsolute));
-                    this.StatusIcon.Source = image;
+                    this.StatusIcon.Source = new BitmapImage(new Uri("Resources/Icons/online.png", UriKind.RelativeOrAbsolute));
                 }
-                else if (flag)
+                else if (accessDenied)
                 {
                     StatusText.Text = "Not Connected: Access Denied";
                     StatusText.Foreground = Brushes.Red;
-                    BitmapImage image2 = new BitmapImage(new Uri("Resources/Icons/offline.png", UriKind.RelativeOrAbsolute));
-                    this.StatusIcon.Source = image2;
+                    this.StatusIcon.Source = new BitmapImage(new Uri("Resources/Icons/offline.png", UriKind.RelativeOrAbsolute));
                 }
                 else
                 {
                     StatusText.Text = "Not Connected";
                     StatusText.Foreground = Brushes.Red;
-                    BitmapImage image3 = new BitmapImage(new Uri("Resources/Icons/offline.png", UriKind.RelativeOrAbsolute));
-                    this.StatusIcon.Source = image3;
+                    this.StatusIcon.Source = new BitmapImage(new Uri("Resources/Icons/offline.png", UriKind.RelativeOrAbsolute));
                 }
-            }), new object[0]);
+            }));
         }
 
         public void UpdateMailboxButton()
@@ -322,7 +313,7 @@ namespace Views
 
         public void ScheduleSettingsSync()
         {
-            base.Dispatcher.BeginInvoke(new Action(this.InitSettingsData), new object[0]);
+            base.Dispatcher.BeginInvoke(new Action(this.InitSettingsData));
         }
 
         private void UpdateEnableUDID()
@@ -358,7 +349,7 @@ namespace Views
             }
             else
             {
-                this.ShowLoading();
+                this.ShowPasswordPage();
             }
         }
 
@@ -367,7 +358,7 @@ namespace Views
             if (mailboxView == null)
             {
                 mailboxView = new MailboxWindow();
-                mailboxView.Closing += new CancelEventHandler(this.nixwindow_Closing);
+                mailboxView.Closing += new CancelEventHandler(this.mailboxView_Closing);
                 mailboxView.Show();
             }
             else
@@ -376,15 +367,15 @@ namespace Views
             }
         }
 
-        public void ShowLoading()
+        public void ShowPasswordPage()
         {
-            this.LoadingGrid.Visibility = Visibility.Visible;
-            base.Dispatcher.BeginInvoke(new Action(this.SetSetttingFocus), DispatcherPriority.Render, new object[0]);
+            this.PasswordGrid.Visibility = Visibility.Visible;
+            base.Dispatcher.BeginInvoke(new Action(this.SetPasswordFocus), DispatcherPriority.Render);
         }
 
-        public void HideLoading()
+        public void HidePasswordPage()
         {
-            this.LoadingGrid.Visibility = Visibility.Collapsed;
+            this.PasswordGrid.Visibility = Visibility.Collapsed;
         }
 
         public void ApplySettingsToPanel()
@@ -401,7 +392,7 @@ namespace Views
             SettingsHelper.Save(this.AppSettings, null);
         }
 
-        private void nixwindow_Closing(object sender, CancelEventArgs e)
+        private void mailboxView_Closing(object sender, CancelEventArgs e)
         {
             MessageService.RefreshUnreadCount();
             this.ClearSelection();
@@ -454,7 +445,7 @@ namespace Views
         {
             foreach (ChatMessage message in this.Messages)
             {
-                if (message.isSelected == true)
+                if (message.isSelected)
                 {
                     message.isSelected = false;
                 }
@@ -476,7 +467,7 @@ namespace Views
 
         public void LoadMessages()
         {
-            DBUtility.ExecuteQuery("SELECT * FROM " + SQLQueryString.MailBoxString + "" + SQLQueryString.MailBoxMasterString + "", null, null, new DBUtility.DBResult(this.ProcessQueryResult));
+            DBUtility.ExecuteQuery("SELECT * FROM " + SQLQueryString.MailBoxString + SQLQueryString.MailBoxMasterString, null, null, new DBUtility.DBResult(this.ProcessQueryResult));
         }
 
         private object ProcessQueryResult(SQLiteDataReader rdr)
@@ -490,7 +481,7 @@ namespace Views
                     string subject = rdr.GetValue(2).ToString();
                     string message = rdr.GetValue(3).ToString();
                     int unread = Convert.ToInt32(rdr.GetValue(4).ToString());
-                    ChatMessage item = new ChatMessage((long)id, subject, message, time, unread);
+                    ChatMessage item = new ChatMessage(id, subject, message, time, unread);
                     if (unread == 0)
                     {
                         item.FontProp = "BoldFontFace";
@@ -539,7 +530,7 @@ namespace Views
             this.UpdateEnableUDID();
         }
 
-        private void SetSetttingFocus()
+        private void SetPasswordFocus()
         {
             Keyboard.Focus(this.FocusTarget.passwordBox);
         }

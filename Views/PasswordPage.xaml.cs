@@ -20,13 +20,13 @@ namespace Views
             {
                 if (pwd.Equals(passwordBox.Password))
                 {
-                    MainWindow.mainWindow.HideLoading();
+                    MainWindow.mainWindow.HidePasswordPage();
                     MainWindow.mainWindow.ApplySettingsToPanel();
                     ClearPasswordBox();
                 }
                 else
                 {
-                    MainWindow.mainWindow.HideLoading();
+                    MainWindow.mainWindow.HidePasswordPage();
                     ClearPasswordBox();
                     MessageBox.Show("Wrong Password Try Again!", "Nix Agent", MessageBoxButton.OK, MessageBoxImage.Hand);
                 }
@@ -35,7 +35,7 @@ namespace Views
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow.mainWindow.HideLoading();
+            MainWindow.mainWindow.HidePasswordPage();
             ClearPasswordBox();
         }
 
