@@ -21,7 +21,7 @@ namespace Views
 
         private string deviceName = string.Empty;
 
-        private static string _oldId = string.Empty;
+        private static string _oldCustomerId = string.Empty;
         private string macAddress;
         private bool nix;
         private bool https;
@@ -273,17 +273,17 @@ namespace Views
         {
             SettingsPanelEnable = true;
             MainWindow.mainWindow.ConnectionSettings.rootGrid.Opacity = 1.0;
-            MainWindow.mainWindow.ConnectionSettings.logPanel.Visibility = Visibility.Hidden;
+            MainWindow.mainWindow.ConnectionSettings.deviceNamePanel.Visibility = Visibility.Hidden;
         }
 
-        private void ServerSetting_Selected(object sender, RoutedEventArgs e)
+        private void DeviceNameSetting_Selected(object sender, RoutedEventArgs e)
         {
             if (!NixService)
             {
                 SettingsPanelEnable = false;
                 rootGrid.Opacity = 0.5;
-                logPanel.Visibility = Visibility.Visible;
-                deviceIdPanelView.LoadDeviceNameSelection();
+                deviceNamePanel.Visibility = Visibility.Visible;
+                deviceNamePanelView.LoadDeviceNameSelection();
             }
             else
                 Toast.ShowToast("Unable to Modify Configuration with Nix Service Active");
@@ -293,7 +293,7 @@ namespace Views
             if (!NixService)
             {
                 accountPanelView.CurrentAccountID = MainWindow.mainWindow.AppSettings.CustomerID;
-                _oldId = MainWindow.mainWindow.AppSettings.CustomerID;
+                _oldCustomerId = MainWindow.mainWindow.AppSettings.CustomerID;
                 accountPanelView.CustomerIdTextBox.Text = MainWindow.mainWindow.AppSettings.CustomerID;
                 ShowAccountPanel();
             }
@@ -301,9 +301,9 @@ namespace Views
                 Toast.ShowToast("Unable to Modify Configuration with Nix Service Active");
         }
 
-        private void LogSetting_Selected(object sender, RoutedEventArgs e)
+        private void PasswordSetting_Selected(object sender, RoutedEventArgs e)
         {
-            ShowDevicePanel();
+            ShowPasswordPanel();
         }
         private void ServerPathSetting_Selected(object sender, RoutedEventArgs e)
         {
@@ -336,7 +336,7 @@ namespace Views
 
         private void RefreshDeviceId()
         {
-            deviceIdPanelEditor.currentDeviceId = MainWindow.mainWindow.AppSettings.DeviceID;
+            deviceIdPanelView.currentDeviceId = MainWindow.mainWindow.AppSettings.DeviceID;
         }
 
         private void HTTPS_Setting_Selected(object sender, RoutedEventArgs e)
@@ -375,17 +375,17 @@ namespace Views
         }
         #endregion
 
-        #region Device Panel
-        public void ShowDevicePanel()
+        #region Password Panel
+        public void ShowPasswordPanel()
         {
             SettingsPanelEnable = false;
-            devicePanel.Visibility = Visibility.Visible;
+            passwordPanel.Visibility = Visibility.Visible;
         }
 
-        public void HideDevicePanel()
+        public void HidePasswordPanel()
         {
             SettingsPanelEnable = true;
-            devicePanel.Visibility = Visibility.Hidden;
+            passwordPanel.Visibility = Visibility.Hidden;
         }
         #endregion
 
@@ -418,7 +418,7 @@ namespace Views
 
             NixSettings settings = tWindow.AppSettings;
 
-            if (!_oldId.Equals(settings.CustomerID))
+            if (!_oldCustomerId.Equals(settings.CustomerID))
             {
                 settings.DeviceID = string.Empty;
                 this.DeviceId = settings.DeviceID;
@@ -478,13 +478,13 @@ namespace Views
         }
         #endregion
 
-        #region Log
-        private void LogPathSettingListViewItem_Selected(object sender, RoutedEventArgs e)
+        #region Import Export
+        private void ImportExportSetting_Selected(object sender, RoutedEventArgs e)
         {
             MainWindow.mainWindow.FooterGrid.Visibility = Visibility.Visible;
         }
 
-        public void HideLogPanel()
+        public void HideImportExportPanel()
         {
             MainWindow.mainWindow.FooterGrid.Visibility = Visibility.Hidden;
         }

@@ -44,7 +44,7 @@ namespace Views
                         MainWindow.mainWindow.AppSettings.Password = global::Utility.Common.MD5.EncryptString(newPasswordBox.Password, Constants.KeyResource);
                     global::Utility.Settings.SettingsHelper.Save(MainWindow.mainWindow.AppSettings);
                     MessageBox.Show("Successfully Updated password", "Change password", MessageBoxButton.OK, MessageBoxImage.Information);
-                    MainWindow.mainWindow.ConnectionSettings.HideDevicePanel();
+                    MainWindow.mainWindow.ConnectionSettings.HidePasswordPanel();
                 }
                 else
                 {
@@ -70,7 +70,7 @@ namespace Views
 
         private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow.mainWindow.ConnectionSettings.HideDevicePanel();
+            MainWindow.mainWindow.ConnectionSettings.HidePasswordPanel();
         }
 
 
