@@ -467,7 +467,7 @@ namespace Views
 
         public void LoadMessages()
         {
-            DBUtility.ExecuteQuery("SELECT * FROM " + SQLQueryString.MailBoxString + SQLQueryString.MailBoxMasterString, null, null, new DBUtility.DBResult(this.ProcessQueryResult));
+            DBUtility.ExecuteQuery("SELECT * FROM " + SQLQueryString.MailBoxString + SQLQueryString.NewestFirstOrder, null, null, new DBUtility.DBResult(this.ProcessQueryResult));
         }
 
         private object ProcessQueryResult(SQLiteDataReader rdr)

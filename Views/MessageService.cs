@@ -17,18 +17,18 @@ using Utility.IPC;
 public sealed class MessageService
 {
     /// <summary>
-    /// Update device active/inactive status in database.
+    /// Update a message's read state in database.
     /// </summary>
     /// <param name="id"></param>
-    /// <param name="activation"></param>
-    public static void UpdateStatusRecord(long id, int activation)
+    /// <param name="unread"></param>
+    public static void UpdateStatusRecord(long id, int unread)
     {
         try
         {
-            var cols = new[] { DBConstants.ActiveColumn, DBConstants.Id }; // 0 Active, 1 Id
-            var vals = new[] { activation.ToString(), id.ToString() };
+            var cols = new[] { DBConstants.UnreadColumn, DBConstants.Id }; // 0 Unread, 1 Id
+            var vals = new[] { unread.ToString(), id.ToString() };
 
-            DBUtility.ExecuteQueryForUpdate(Queries.UpdateDeviceActiveness, cols, vals);
+            DBUtility.ExecuteQueryForUpdate(Queries.UpdateMessageUnread, cols, vals);
         }
         catch (Exception Ex)
         {
@@ -66,9 +66,9 @@ public sealed class MessageService
     /// <summary>
     /// Send a message to the specific device.
     /// </summary>
-    /// <param name="key"></param>
+    /// <param name="subject"></param>
     /// <param name="content"></param>
-    public static void QueueSendMessage(string key, string content)
+    public static void QueueSendMessage(string subject, string content)
     {
         var settings = MainWindow.mainWindow.AppSettings;
         var deviceId = settings?.DeviceID;
@@ -77,7 +77,7 @@ public sealed class MessageService
         if (string.IsNullOrWhiteSpace(deviceId) || string.IsNullOrWhiteSpace(deviceName))
             return;
 
-        var sendMessageXml = PayloadHelper.GetSendMessageXml(content, key, deviceId, deviceName);
+        var sendMessageXml = PayloadHelper.GetSendMessageXml(content, subject, deviceId, deviceName);
 
         if (string.IsNullOrWhiteSpace(sendMessageXml))
             return;

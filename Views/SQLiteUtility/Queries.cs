@@ -1,11 +1,11 @@
 namespace SQLiteUtility
 {
     /// <summary>
-    /// SQL of the agent window's mailbox, device and job tables (see 001's Schema.sql).
+    /// SQL of the agent window's mailbox, device and job tables (see Utility's Schema.sql).
     /// </summary>
     public static class Queries
     {
-        public const string UpdateDeviceActiveness = "UPDATE NIXSM_MAILBOX SET UNREAD = @UNREAD WHERE ID = @ID";
+        public const string UpdateMessageUnread = "UPDATE NIXSM_MAILBOX SET UNREAD = @UNREAD WHERE ID = @ID";
         public const string DeleteAllMessages = "DELETE FROM NIXSM_MAILBOX";
         public const string DeleteMessages = "DELETE FROM NIXSM_MAILBOX WHERE {0}";
         public const string InsertIntoFocusJobState = "INSERT INTO NIXSM_FOCUS_JOBS (JOB_NAME, JOB_TYPE, JOB_XML, JOB_STATUS, JOB_ID, IS_SYNCED) " +
@@ -23,7 +23,7 @@ namespace SQLiteUtility
     public static class DBConstants
     {
         public const string Id = "ID";
-        public const string ActiveColumn = "UNREAD";
+        public const string UnreadColumn = "UNREAD";
         public const string Or = " OR ";
         public const string FocusJobName = "JOB_NAME";
         public const string FocusJobType = "JOB_TYPE";
@@ -42,6 +42,6 @@ namespace QueryLanguage
     public static class SQLQueryString
     {
         public const string MailBoxString = "NIXSM_MAILBOX";
-        public const string MailBoxMasterString = " ORDER BY ID DESC";
+        public const string NewestFirstOrder = " ORDER BY ID DESC";
     }
 }
