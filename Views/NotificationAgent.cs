@@ -19,7 +19,7 @@ internal sealed class NotificationAgent : IAgent
     #endregion
 
     #region IAgent Implementation
-    public void AddTextMessage(long id, string from, string topic, string time, bool read)
+    public void AddTextMessage(long id, string subject, string message, string time, bool read)
     {
         MainWindow app = MainWindow.mainWindow;
         MailboxWindow userControl = MainWindow.mailboxView;
@@ -29,8 +29,8 @@ internal sealed class NotificationAgent : IAgent
             {
                 app.Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    ChatMessage message = new ChatMessage() { Subject = from, Message = topic, Unread = read ? 0 : 1, FontProp = read ? "LargeFont" : "LargeFont2", Time = time, Id = id };
-                    app.Messages.Insert(0, message);
+                    ChatMessage chatMessage = new ChatMessage() { Subject = subject, Message = message, Unread = read ? 0 : 1, FontProp = read ? "LargeFont" : "LargeFont2", Time = time, Id = id };
+                    app.Messages.Insert(0, chatMessage);
                     if (null != userControl)
                     {
                         userControl.UpdateVisibility();
@@ -38,7 +38,7 @@ internal sealed class NotificationAgent : IAgent
 
                     MessageService.RefreshUnreadCount();
 
-                }), new object[] { });
+                }));
             }
         }
         catch (Exception ex)
@@ -56,7 +56,7 @@ internal sealed class NotificationAgent : IAgent
         }
     }
 
-    public void NotifyUser(NotificationType notification, string priority = "")
+    public void NotifyUser(NotificationType notification, string msg = "")
     {
         switch (notification)
         {
@@ -65,7 +65,7 @@ internal sealed class NotificationAgent : IAgent
                 break;
 
             case NotificationType.PhoneLockNotification:
-                Toast.ShowToast(priority);
+                Toast.ShowToast(msg);
                 break;
 
             default:
@@ -86,16 +86,16 @@ internal sealed class NotificationAgent : IAgent
             win.Dispatcher.BeginInvoke(new Action(() =>
             {
                 win.ScheduleSettingsSync();
-            }), new object[] { });
+            }));
         }
     }
 
-    public void SetDeviceStatus(bool connected, bool musicUpdate)
+    public void SetDeviceStatus(bool connected, bool accessDenied)
     {
         MainWindow win = MainWindow.mainWindow;
         if (null != win)
         {
-            win.SetOnlineStatus(connected, musicUpdate);
+            win.SetOnlineStatus(connected, accessDenied);
         }
     }
 
