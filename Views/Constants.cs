@@ -16,7 +16,7 @@ namespace Views
         public const string Everyone = "Everyone";
         public const string OnlyMe = "Only me";
         public const string Nobody = "Nobody";
-        public static readonly string DefaultImportExportPath = Path.Combine(AppConstants.DefaultImportExportPath2, "NixSettings.xml");
+        public static readonly string DefaultImportExportPath = Path.Combine(AppConstants.DefaultImportExportFolder, "NixSettings.xml");
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ namespace Views
     public static class AppConstants
     {
         public const string ImportExportSupportedFiles = "Settings files (*.xml)|*.xml";
-        public static readonly string DefaultImportExportPath2 = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+        public static readonly string DefaultImportExportFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
     }
 
     public static class VersionClass

@@ -15,7 +15,7 @@ namespace Views
         {
             ImportExportView footer = MainWindow.mainWindow.Footer;
             footer.HideExportPanel();
-            footer.StartNixCheck();
+            footer.StartDefaultConfiguration();
         }
 
         private void Abort_Click(object sender, RoutedEventArgs e)

@@ -53,15 +53,12 @@ namespace Views
         /// </summary>
         private void BrowseFileSystemToSave()
         {
-            var dlgResult = true; // assuming that executed.
-
             var dialog = new Microsoft.Win32.SaveFileDialog();
             dialog.Filter = AppConstants.ImportExportSupportedFiles;
-            dialog.InitialDirectory = AppConstants.DefaultImportExportPath2;
+            dialog.InitialDirectory = AppConstants.DefaultImportExportFolder;
 
             // show dialog
-            var result = dialog.ShowDialog();
-            if (result == dlgResult && !string.IsNullOrWhiteSpace(dialog.SafeFileName))
+            if (dialog.ShowDialog() == true && !string.IsNullOrWhiteSpace(dialog.SafeFileName))
             {
                 PathTextBox.Text = dialog.FileName;
             }
@@ -73,15 +70,12 @@ namespace Views
         /// </summary>
         private void BrowseFileSystemToOpen()
         {
-            var dlgResult = true; // assuming that executed.
-
             var dialog = new Microsoft.Win32.OpenFileDialog();
             dialog.Filter = AppConstants.ImportExportSupportedFiles;
-            dialog.InitialDirectory = AppConstants.DefaultImportExportPath2;
+            dialog.InitialDirectory = AppConstants.DefaultImportExportFolder;
 
             // show dialog
-            var result = dialog.ShowDialog();
-            if (result == dlgResult && !string.IsNullOrWhiteSpace(dialog.FileName))
+            if (dialog.ShowDialog() == true && !string.IsNullOrWhiteSpace(dialog.FileName))
             {
                 PathTextBox.Text = dialog.FileName;
             }
@@ -126,10 +120,10 @@ namespace Views
         /// <param name="e"></param>
         private void ClosePanel(object sender, RoutedEventArgs e)
         {
-            var preferences = MainWindow.mainWindow.Footer;
+            var footer = MainWindow.mainWindow.Footer;
 
-            preferences.ImportExportPanelEnable = true;
-            preferences.HideImportExportPanel();
+            footer.ImportExportPanelEnable = true;
+            footer.HideImportExportPanel();
         }
         #endregion
 

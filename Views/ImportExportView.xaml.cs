@@ -48,12 +48,12 @@ namespace Views
         }
         #endregion //"Variable Declarations"
 
-        #region "Contructor"
+        #region "Constructor"
         public ImportExportView()
         {
             InitializeComponent();
         }
-        #endregion //"Contructor"
+        #endregion //"Constructor"
 
         #region "Event Handlers"
 
@@ -152,7 +152,7 @@ namespace Views
         /// <summary>
         /// calls the method to use the default configuration file for the application.
         /// </summary>
-        public void StartNixCheck()
+        public void StartDefaultConfiguration()
         {
             new Thread(DefaultApplicationConfiguration).Start();
         }
@@ -208,8 +208,8 @@ namespace Views
                     {
                         if (ar != null)
                         {
-                            HttpWebResponse x = (HttpWebResponse)request.EndGetResponse(ar);
-                            executeSettings = x.StatusCode == HttpStatusCode.OK;
+                            HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(ar);
+                            executeSettings = response.StatusCode == HttpStatusCode.OK;
 
                         }
                     }
