@@ -15,13 +15,13 @@ namespace Views
 
         public void ClearFields()
         {
-            FirstTextBox.Clear();
-            SecondTextBox.Clear();
+            SubjectTextBox.Clear();
+            MessageTextBox.Clear();
         }
 
         private void Send_Click(object sender, RoutedEventArgs e)
         {
-            MessageService.QueueSendMessage(FirstTextBox.Text, SecondTextBox.Text);
+            MessageService.QueueSendMessage(SubjectTextBox.Text, MessageTextBox.Text);
             MainWindow.mailboxView.HideComposer();
         }
 

@@ -96,18 +96,18 @@ namespace Views
 
         public void SetButtonImages()
         {
-            Image image = new Image();
-            Image image2 = new Image();
-            Image image3 = new Image();
-            Image image4 = new Image();
-            image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/refresh2.png", UriKind.Relative));
-            image2.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/markasread.png", UriKind.Relative));
-            image3.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/delete2.png", UriKind.Relative));
-            image4.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/new2.png", UriKind.Relative));
-            this.ComposeButton.Content = image4;
-            this.DeleteButton.Content = image3;
-            this.CloseButton.Content = image;
-            this.ClearButton.Content = image2;
+            Image refreshImage = new Image();
+            Image markAsReadImage = new Image();
+            Image deleteImage = new Image();
+            Image newImage = new Image();
+            refreshImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/refresh2.png", UriKind.Relative));
+            markAsReadImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/markasread.png", UriKind.Relative));
+            deleteImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/delete2.png", UriKind.Relative));
+            newImage.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Resources/Icons/Mailbox/new2.png", UriKind.Relative));
+            this.ComposeButton.Content = newImage;
+            this.DeleteButton.Content = deleteImage;
+            this.CloseButton.Content = refreshImage;
+            this.ClearButton.Content = markAsReadImage;
         }
 
         private void CloseMailboxViewClick(object sender, RoutedEventArgs e)
@@ -120,26 +120,26 @@ namespace Views
             this.MessageList.UnselectAll();
         }
 
-        private void readButton_Click(object sender, RoutedEventArgs e)
+        private void DeleteSelectedButton_Click(object sender, RoutedEventArgs e)
         {
             MainWindow.mainWindow.DeleteSelectedMessages();
             MainWindow.mainWindow.UpdateMarginForSelection();
             this.UpdateVisibility();
         }
 
-        private void delete_Button_Click(object sender, RoutedEventArgs e)
+        private void CancelSelectionButton_Click(object sender, RoutedEventArgs e)
         {
             MainWindow.mainWindow.ClearSelection();
             MainWindow.mainWindow.UpdateMarginForSelection();
         }
 
-        private void refreshButton_Click(object sender, RoutedEventArgs e)
+        private void DeleteButton_Click(object sender, RoutedEventArgs e)
         {
             MainWindow.mainWindow.DeleteSelectedMessages();
             this.UpdateVisibility();
         }
 
-        private void newmessage_button_Click(object sender, RoutedEventArgs e)
+        private void ComposeButton_Click(object sender, RoutedEventArgs e)
         {
             this.Composer.ClearFields();
             this.ShowComposeSubject();
@@ -148,7 +148,7 @@ namespace Views
         public void ShowComposeSubject()
         {
             string subjectProp = MainWindow.mainWindow.SelectedMessage.SubjectProp;
-            this.Composer.FirstTextBox.Text = subjectProp;
+            this.Composer.SubjectTextBox.Text = subjectProp;
             this.ComposePanelHost.Visibility = Visibility.Visible;
             MainWindow.mainWindow.mailboxEnable = false;
         }
@@ -159,10 +159,10 @@ namespace Views
             MainWindow.mainWindow.mailboxEnable = true;
         }
 
-        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        private void ClearButton_Click(object sender, RoutedEventArgs e)
         {
-            this.Composer.SecondTextBox.Clear();
-            this.Composer.FirstTextBox.Clear();
+            this.Composer.MessageTextBox.Clear();
+            this.Composer.SubjectTextBox.Clear();
             this.ShowComposeSubject();
         }
 
