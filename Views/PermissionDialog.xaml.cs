@@ -56,13 +56,13 @@ namespace Views
         /// </summary>
         private void UpdatePanelControl()
         {
-            var preferences = MainWindow.mainWindow.ServerStatus;
+            var devicePanel = MainWindow.mainWindow.ServerStatus;
 
-            // update preferences
+            // update the device panel
 
-            preferences.pnlBlank.Opacity = 1;
-            preferences.pnlBlank.IsEnabled = true;
-            preferences.pnlContainer.Visibility = Visibility.Collapsed;
+            devicePanel.pnlBlank.Opacity = 1;
+            devicePanel.pnlBlank.IsEnabled = true;
+            devicePanel.pnlContainer.Visibility = Visibility.Collapsed;
         }
 
         public RSPermissionModel SelectedItem

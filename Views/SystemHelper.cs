@@ -86,9 +86,9 @@ public sealed class SystemHelper
         {
             using (var client = new HttpClient())
             {
-                var severPathResponseXml = PayloadHelper.GetSeverPathXml(serverList);
-                var severPathResponseContent = new StringContent(severPathResponseXml, Encoding.UTF8, "application/xml");
-                var response = await client.PostAsync($"{Constants.BraroNixServerApi}/packet/pingservers", severPathResponseContent);
+                var serverPathXml = PayloadHelper.GetSeverPathXml(serverList);
+                var serverPathContent = new StringContent(serverPathXml, Encoding.UTF8, "application/xml");
+                var response = await client.PostAsync($"{Constants.BraroNixServerApi}/packet/pingservers", serverPathContent);
                 var responseString = await response.Content.ReadAsStringAsync();
 
                 return responseString;
