@@ -14,7 +14,7 @@ public sealed class JobDispatcher
     /// Queues a message to be sent to another device.
     /// If the job cannot be handed over to the service, it is stored in the database.
     /// </summary>   
-    public static void SendJob(string to, string text)
+    public static void SendJob(string subject, string text)
     {
         var setting = SettingsHelper.Load();
 
@@ -24,11 +24,11 @@ public sealed class JobDispatcher
             var name = setting.DeviceName;
             if (!String.IsNullOrWhiteSpace(from) && !String.IsNullOrWhiteSpace(name))
             {
-				string queryString = PayloadHelper.GetSendMessageXml(text, to, from, name);
-                if (!String.IsNullOrWhiteSpace(queryString))
+                string messageXml = PayloadHelper.GetSendMessageXml(text, subject, from, name);
+                if (!String.IsNullOrWhiteSpace(messageXml))
                 {
                     JobInfo job = new JobInfo();
-                    job.jobXml = queryString;
+                    job.jobXml = messageXml;
                     job.jobType = JobType.SMSTRANSFER;
                     job.jobStatus = JobStatus.CREATED;
                     job.jobName = JobName.SEND_SMS;
