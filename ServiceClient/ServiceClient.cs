@@ -45,10 +45,8 @@ public sealed class JobDispatcher
                             job.jobName.ToString(), job.jobType.ToString(), job.jobXml, job.jobStatus.ToString(), job.jobId, "0"
                         };
 
-                        string tableName = "NIXSM_JOBS";
-
                         // A null ROWID lets SQLite number the row itself.
-                        DBUtility.ExecuteQueryForUpdate("INSERT INTO " + tableName + " (" + String.Join(", ", columns) + ") VALUES (@" + String.Join(", @", columns) + ")", columns, values);
+                        DBUtility.ExecuteQueryForUpdate("INSERT INTO NIXSM_JOBS (" + String.Join(", ", columns) + ") VALUES (@" + String.Join(", @", columns) + ")", columns, values);
                     }
                 }
             }
