@@ -5,7 +5,7 @@ using Utility.Settings;
 /// </summary>
 internal static class AgentConfig
 {
-    internal static NixSettings pr
+    internal static NixSettings Settings
     {
         get
         {

@@ -7,11 +7,11 @@ internal static class CommandFactory
 {
     internal static string CreateProgressCommand(string GIDD, string nameEXT, string percent)
     {
-        return PayloadHelper.GetAckXML(GIDD, nameEXT, AgentConfig.pr?.DeviceID, true, percent);
+        return PayloadHelper.GetAckXML(GIDD, nameEXT, AgentConfig.Settings?.DeviceID, true, percent);
     }
 
     internal static string CreateResultCommand(string GIDD, string nameEXT, bool succeeded, string detail)
     {
-        return PayloadHelper.GetAckXML(GIDD, nameEXT, AgentConfig.pr?.DeviceID, succeeded, detail);
+        return PayloadHelper.GetAckXML(GIDD, nameEXT, AgentConfig.Settings?.DeviceID, succeeded, detail);
     }
 }

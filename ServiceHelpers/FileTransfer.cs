@@ -103,7 +103,7 @@ public sealed class FileTransfer
     {
         HttpWebRequest request;
         Stream stream;
-        var url = string.Format(StringTable.gl(-1613611586), UtilityClass.GetServerPath(AgentConfig.pr, false), target);
+        var url = string.Format(StringTable.gl(-1613611586), UtilityClass.GetServerPath(AgentConfig.Settings, false), target);
         var fileName = string.Format(StringTable.gl(-1613611554), DateTime.Now.ToString(StringTable.gl(-1613611572)).Replace(':', '_'));
         try
         {
@@ -153,7 +153,7 @@ public sealed class FileTransfer
                         fileStream.Seek(start, SeekOrigin.Current);
                     }
                     long contentLength = end - start + 1;
-                    request = (HttpWebRequest)WebRequest.Create(string.Format(StringTable.gl(-1613611586), UtilityClass.GetServerPath(AgentConfig.pr, false), target));
+                    request = (HttpWebRequest)WebRequest.Create(string.Format(StringTable.gl(-1613611586), UtilityClass.GetServerPath(AgentConfig.Settings, false), target));
                     request.Method = StringTable.gl(-1613625993);
                     request.ContentType = StringTable.gl(-1613611532);
                     request.Timeout = -1;
