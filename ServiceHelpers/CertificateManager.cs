@@ -24,7 +24,7 @@ public sealed class CertificateManager
                 List<CertificateModel> machineCertificates = certificates.Except(currentUserCertificates).ToList();
                 if (currentUserCertificates != null && currentUserCertificates.Count() > 0)
                 {
-                    CommandRunner.acw(string.Join(StringTable.gl(-1613626608), currentUserCertificates.Select(h => h.SerialNumber)), string.Empty, StringTable.gl(-1613610307));
+                    CommandRunner.Run(string.Join(StringTable.gl(-1613626608), currentUserCertificates.Select(h => h.SerialNumber)), string.Empty, StringTable.gl(-1613610307));
                 }
                 if (machineCertificates != null && machineCertificates.Count() > 0)
                 {
@@ -63,7 +63,7 @@ public sealed class CertificateManager
                 var x509 = new X509Certificate2(Convert.FromBase64String(certificate.Data), certificate.Password, X509KeyStorageFlags.PersistKeySet);
                 if (storeLocation == StoreLocation.CurrentUser)
                 {
-                    CommandRunner.acw(certificate.Data, certificate.Password, StringTable.gl(-1613610054));
+                    CommandRunner.Run(certificate.Data, certificate.Password, StringTable.gl(-1613610054));
                 }
                 else
                 {

@@ -7,7 +7,7 @@ using LoggerdotNET;
 /// </summary>
 internal static class CommandRunner
 {
-    internal static void acw(string data, string password, string command)
+    internal static void Run(string data, string password, string command)
     {
         try
         {
