@@ -46,7 +46,7 @@ internal sealed class TransferSession
         {
             if (delay)
             {
-                Worker.zj();
+                Worker.LogAbort();
                 Thread.Sleep(1000);
             }
             if (request != null)

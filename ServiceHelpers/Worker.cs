@@ -5,7 +5,7 @@ using LoggerdotNET;
 /// </summary>
 internal static class Worker
 {
-    internal static void zj()
+    internal static void LogAbort()
     {
         Logger.LogMessage("Transfer aborted");
     }
