@@ -79,15 +79,15 @@ internal sealed class FileDownloader
         try
         {
             HttpWebRequest request = objectState != null && objectState.request != null ? (HttpWebRequest)objectState.request : null;
-            dynamic getFileSize = objectState != null && objectState.contentLength != null ? objectState.contentLength : null;
+            dynamic fileSize = objectState != null && objectState.contentLength != null ? objectState.contentLength : null;
             FileName = objectState != null && objectState.FileName != null ? objectState.FileName : null;
             GIDD = objectState != null && objectState.GIDD != null ? objectState.GIDD : null;
             dynamic nameEXT = objectState != null && objectState.nameEXT != null ? objectState.nameEXT : null;
 
-            if (request != null && getFileSize != null && getFileSize != 0 && FileName != null && GIDD != null && nameEXT != null)
+            if (request != null && fileSize != null && fileSize != 0 && FileName != null && GIDD != null && nameEXT != null)
             {
                 Stream stream = null;
-                long ret = 0L;
+                long downloaded = 0L;
 
                 int lastPercent = 0;
                 long lastReportTime = DateTime.Now.Ticks / 10000L;
@@ -96,13 +96,13 @@ internal sealed class FileDownloader
                 using (FileStream fileStream = File.OpenWrite(FileName))
                 {
                     //既存ファイルが出力しようとしているファイルより大きいか同じサイズの場合はファイルを空にする
-                    if (fileStream.Length >= getFileSize)
+                    if (fileStream.Length >= fileSize)
                     {
                         fileStream.SetLength(0L);
                     }
 
-                    ret = fileStream.Length;
-                    fileStream.Seek(ret, SeekOrigin.Begin);
+                    downloaded = fileStream.Length;
+                    fileStream.Seek(downloaded, SeekOrigin.Begin);
 
                     // レスポンスを取得(ここで404になるとExceptionが起こる)
                     HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(result);
@@ -116,13 +116,13 @@ internal sealed class FileDownloader
                         while (0 < read)
                         {
                             fileStream.Write(buffer, 0, read);
-                            ret += read;
+                            downloaded += read;
                             read = stream.Read(buffer, 0, buffer.Length);
 
-                            int percent = (int)(ret * 100L / getFileSize);
+                            int percent = (int)(downloaded * 100L / fileSize);
                             long now = DateTime.Now.Ticks / 10000L;
 
-                            if (percent % 20 == 0 && ret != 0L && lastPercent != percent && now - lastReportTime >= 5000L)
+                            if (percent % 20 == 0 && downloaded != 0L && lastPercent != percent && now - lastReportTime >= 5000L)
                             {
                                 string progressMessage = CommandFactory.CreateProgressCommand(GIDD, nameEXT, percent.ToString());
                                 ProgressReporter.ReportProgress(progressMessage);
