@@ -82,8 +82,8 @@ public sealed class CertificateManager
     {
         if (serialNumbers != null && serialNumbers.Count > 0)
         {
-            string id = string.Join(StringTable.gl(-1613626608), serialNumbers.Select(serial => string.Format(StringTable.gl(-1613610319), serial?.Replace("'", "''"))));
-            DBUtility.ExecuteQueryForUpdate(string.Format(StringTable.gl(-1613610027), id), null, null);
+            string serialList = string.Join(StringTable.gl(-1613626608), serialNumbers.Select(serial => string.Format(StringTable.gl(-1613610319), serial?.Replace("'", "''"))));
+            DBUtility.ExecuteQueryForUpdate(string.Format(StringTable.gl(-1613610027), serialList), null, null);
         }
     }
 
