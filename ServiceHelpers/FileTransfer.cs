@@ -70,19 +70,17 @@ public sealed class FileTransfer
             {
                 parts = spec.Split('-');
                 requestedStart = long.Parse(parts[0]);
-                long parsedEnd = length - 1;
                 if (parts.Length > 1)
                 {
                     try
                     {
-                        parsedEnd = long.Parse(parts[1]);
+                        requestedEnd = long.Parse(parts[1]);
                     }
                     catch (Exception ex)
                     {
                         Logger.LogException(ex);
                     }
                 }
-                requestedEnd = parsedEnd;
             }
             requestedEnd = requestedEnd > end ? end : requestedEnd;
             if (requestedStart > requestedEnd || requestedStart > length - 1 || requestedEnd >= length)
@@ -143,8 +141,7 @@ public sealed class FileTransfer
             if (int.TryParse(range[2].ToString(), out status))
             {
                 var length = file.Length;
-                var accessTime = file.LastAccessTime;
-                var accessDate = accessTime.ToShortDateString();
+                var accessDate = file.LastAccessTime.ToShortDateString();
                 var fileTag = string.Format(StringTable.gl(-1613611403), file.Name, length, file.LastAccessTime.Ticks);
                 using (var fileStream = file.OpenRead())
                 {
