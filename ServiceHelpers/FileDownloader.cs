@@ -39,19 +39,19 @@ internal sealed class FileDownloader
             HttpWebRequest request = (HttpWebRequest)CreateRequest(URL);
             request.ReadWriteTimeout = 30000;
             request.Method = "GET";
-            var tuple = new { request, contentLength, URL, FileName, GIDD, nameEXT, debugMode, ignoreSSL, showDL, token };
+            var state = new { request, contentLength, URL, FileName, GIDD, nameEXT, debugMode, ignoreSSL, showDL, token };
             if (existingLength > 0 && existingLength < contentLength && acceptsRanges)
             {
                 request.AddRange(existingLength);
             }
-            request.BeginGetResponse(new AsyncCallback(OnResponseReceived), tuple);
+            request.BeginGetResponse(new AsyncCallback(OnResponseReceived), state);
         }
         catch (Exception ex)
         {
             if ((ex is WebException && (ex as WebException).Status == WebExceptionStatus.ProtocolError) || ex is IOException || ex is ArgumentException)
             {
-                var tuple = new { FileName, GIDD, nameEXT, debugMode, ignoreSSL, showDL, token };
-                FinishJob(false, tuple, ex.Message);
+                var state = new { FileName, GIDD, nameEXT, debugMode, ignoreSSL, showDL, token };
+                FinishJob(false, state, ex.Message);
                 if (File.Exists(FileName))
                 {
                     File.Delete(FileName);
