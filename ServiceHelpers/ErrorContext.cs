@@ -1,5 +1,5 @@
 /// <summary>
-/// The context of a ContextualException; the sources set and read it whole.
+/// The context of a ContextualException; it is set and read whole.
 /// </summary>
 public sealed class ErrorContext
 {

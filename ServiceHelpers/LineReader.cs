@@ -1,5 +1,5 @@
 /// <summary>
-/// The type of TransferSession.job; the sources call none of its members.
+/// The type of TransferSession.job; it has no members of its own.
 /// </summary>
 public sealed class LineReader
 {
