@@ -90,12 +90,12 @@ internal sealed class NotificationAgent : IAgent
         }
     }
 
-    public void SetDeviceStatus(bool connected, bool accessDenied)
+    public void SetDeviceStatus(bool connected, bool longpollStarted)
     {
         MainWindow win = MainWindow.mainWindow;
         if (null != win)
         {
-            win.SetOnlineStatus(connected, accessDenied);
+            win.SetOnlineStatus(connected, longpollStarted);
         }
     }
 
