@@ -226,10 +226,12 @@ public sealed class SharingPolicyHelper
             { // if not then no string would be in there
                 var settings = new XmlReaderSettings();
                 settings.IgnoreWhitespace = true;
+                // A reply is sibling elements (IS_RESULT, ERR_MSG, FNC_METHOD), not one document.
+                settings.ConformanceLevel = ConformanceLevel.Fragment;
                
 
                 stream.Position = 0;
-                XmlReader reader = XmlReader.Create(stream);
+                XmlReader reader = XmlReader.Create(stream, settings);
 
                 string fullName=string.Empty;
                 string elementName = string.Empty;

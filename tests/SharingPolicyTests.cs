@@ -5,12 +5,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using App.Controls;
 using FileStore.Model;
 using Utility.Settings;
 using Xunit;
+using static FileStore.AppConsts;
 
-// The file browser's WPF-free code. Under Mono the token builders (which read MainWindow's settings,
-// a WPF type) cannot run, so MergePolicies and the default folders of LoadPolicies are left out.
+// The file browser's WPF-free code. Under Mono, stubs/PresentationFramework lets MainWindow's static
+// settings load, so the token builders and the sync replies that read them run here too.
 public class SharingPolicyTests
 {
     const string PolicyJson = @"[
@@ -183,5 +185,32 @@ public class SharingPolicyTests
         Assert.Equal(new[] { "x", "y" }, values["ab"]);
         Assert.Equal(new[] { "z" }, values["ac"]);
         Assert.Equal(new string[] { null }, values["ad"]);
+    }
+
+    [Fact]
+    public void SyncRepliesOfSiblingElementsMergeTheServerListOrPassItsMessageOn()
+    {
+        MainWindow.DeviceSettings = new NixSettings { CustomerID = "C1", DeviceUserID = "U1" };
+        string Reply(string xml)
+        {
+            string outcome = null;
+            SyncUploader.ProcessResponse(new MemoryStream(Encoding.UTF8.GetBytes(xml)), new RequestSession { Callback = message => outcome = message });
+            return outcome;
+        }
+        string path = SharingPolicyHelper.GetPoliciesPath();
+        Directory.CreateDirectory(AppPaths.DataFolder);
+        try
+        {
+            File.Delete(path);
+            string list = "[{\"GUID\":\"" + SharingPolicyHelper.BuildDeviceToken() + "\",\"fileName\":\"dev\",\"isRecursive\":true,"
+                + "\"subItemsJsonArray\":[{\"GUID\":\"G-new\",\"fileName\":\"new.doc\",\"isFile\":true}]}]";
+            Assert.Equal(SAVESUCCESS, Reply("<IS_RESULT>" + SYSISLOCKARRAYBYONEHOWHOPROGYN + "</IS_RESULT><FNC_METHOD>" + list + "</FNC_METHOD>"));
+            Assert.Equal("new.doc", SharingPolicyHelper.FindByGuid("G-new", SharingPolicyHelper.LoadPolicies(false, null)).fileName);
+            Assert.Equal("Locked by ann", Reply("<IS_RESULT>" + OBJNULL + "</IS_RESULT><ERR_MSG>Locked by ann</ERR_MSG>"));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
     }
 }
